@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AccessWordDictionary : MonoBehaviour {
+
+    void OnEnable()
+    {
+        SingleInstance<WordDictionary>.Instance.FetchLastRecordBonusWord();
+    }
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Easy.Dev;
+
+[RequireComponent(typeof (AspectRatioFitter))]
+public class AspectScaleRect : MonoBehaviour {
+    AspectRatioFitter scaleFitter;
+	RectTransform rt;
+
+    void Awake () {
+        scaleFitter = GetComponent<AspectRatioFitter>();
+
+		rt = GetComponent<RectTransform> ();
+
+    }
+
+    void Start () {
+
+		setImageScaleToFillScreen ();
+
+    }
+
+    void setImageScaleToFillScreen(){
+		float screenRatio = ( Screen.width * 1.0f / Screen.height);
+
+		float textureRation = rt.GetWidth () / rt.GetHeight ();
+
+        if (screenRatio >= textureRation)
+        {
+			rt.pivot = new Vector2 (0.5f,0.5f);
+			rt.anchorMin = new Vector2 (0,.5f);
+			rt.anchorMax = new Vector2 (1,.5f);
+			rt.SetRect (-2f,-2f,-2f,-2f);
+            scaleFitter.aspectMode = AspectRatioFitter.AspectMode.WidthControlsHeight;
+
+        }
+        else
+        {
+
+			rt.pivot = new Vector2 (0.5f,0.5f);
+			rt.anchorMin = new Vector2 (.5f,0);
+			rt.anchorMax = new Vector2 (.5f,1);
+			rt.SetRect (-2f,-2f,-2f,-2f);
+
+            scaleFitter.aspectMode = AspectRatioFitter.AspectMode.HeightControlsWidth;
+        }
+
+
+
+		scaleFitter.aspectRatio = textureRation;
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+
+namespace Easy.Dev
+{
+	/// <summary>
+	/// Cancels Android notifications through the system NotificationManager over JNI; this works
+	/// only on an Android device.
+	/// </summary>
+	public class NotificationAndroid {
+        public static void Cancel(int id)
+        {
+            AndroidJavaObject notifyManager = GetNotificationManager();
+            if (notifyManager == null)
+            {
+                Debug.Log("notifyManager not get");
+                return;
+            }
+            notifyManager.Call("cancel", id);
+
+        }
+
+        public static void Cancel(string tag, int id)
+        {
+            AndroidJavaObject notifyManager = GetNotificationManager();
+            if (notifyManager == null)
+            {
+                Debug.Log("notifyManager not get");
+                return;
+            }
+            notifyManager.Call("cancel", tag, id);
+        }
+
+
+        public static void CancelAll()
+        {
+            AndroidJavaObject notifyManager = GetNotificationManager();
+            if (notifyManager == null)
+            {
+                Debug.Log("notifyManager not get");
+                return;
+            }
+            notifyManager.Call("cancelAll");
+
+        }
+
+        /// <summary>
+        /// Asks the current Unity activity for the service named by Context.NOTIFICATION_SERVICE.
+        /// </summary>
+        public static AndroidJavaObject GetNotificationManager()
+        {
+
+            AndroidJavaClass jcContext = new AndroidJavaClass("android.content.Context");
+            string KEY = jcContext.GetStatic<string>("NOTIFICATION_SERVICE");
+
+            AndroidJavaClass jcUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            // Throws outside an Android player, where no activity is available.
+            AndroidJavaObject jo = jcUnity.GetStatic<AndroidJavaObject>("currentActivity");
+
+            return jo.Call<AndroidJavaObject>("getSystemService", KEY);
+
+        }
+    }
+}

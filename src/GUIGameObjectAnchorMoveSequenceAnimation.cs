@@ -1,0 +1,79 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+/// <summary>
+/// Moves a RectTransform's anchored position through the listed keyframes.
+/// </summary>
+public class GUIGameObjectAnchorMoveSequenceAnimation:MonoBehaviour{
+
+	[Header("Target Animate Object")]
+	public RectTransform self;
+
+	public GUIAnchorMove[] allSequence;
+
+	public float delay;
+	public bool PlayOnEnable;
+
+	public bool isLoop;
+	public float interval;
+	public int loops;
+	public LoopType loopType=LoopType.Yoyo;
+
+	public bool setToCompletePosition;
+	public Vector2 completePosition;
+
+	void Start(){
+		if (!PlayOnEnable) {
+			Invoke("Play",delay);
+		}
+	}
+
+	void OnEnable(){
+		if (PlayOnEnable) {
+			Invoke("Play",delay);
+		}
+	}
+
+	void OnDisable()
+	{
+		// The position is set before the kill. Kill(true) completes the sequence and may still
+		// move the element to the last keyframe.
+		if (setToCompletePosition) {
+			self.anchoredPosition = completePosition;
+		}
+		sq.Kill (true);
+	}
+
+	public void Play()
+	{
+		sq = DOTween.Sequence();
+
+		for (int i = 0; i < allSequence.Length; i++) {
+			// useEase picks the enum ease. Otherwise the AnimationCurve drives the tween.
+			if (allSequence [i].useEase) {
+				sq.Append (self.DOAnchorPos(allSequence[i].endValue,allSequence[i].duration).SetEase(allSequence[i].ease));
+			} else {
+				sq.Append (self.DOAnchorPos(allSequence[i].endValue,allSequence[i].duration).SetEase(allSequence[i].curve));
+			}
+		}
+
+		if (isLoop) {
+			sq.AppendInterval (interval);
+			sq.SetLoops (loops,loopType);
+		}
+
+		sq.Play();
+	}
+
+	public void Stop(System.Action stopAction)
+	{
+		sq.OnKill (() => {
+			stopAction();
+		});
+
+		sq.Kill (true);
+	}
+
+	Sequence sq;
+}

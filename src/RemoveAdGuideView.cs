@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RemoveAdGuideView : MonoBehaviour
+{
+    void OnEnable()
+    {
+    }
+}
