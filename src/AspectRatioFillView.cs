@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Easy.Dev;
 
 [RequireComponent(typeof (AspectRatioFitter))]
 public class AspectRatioFillView : MonoBehaviour {

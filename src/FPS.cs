@@ -26,6 +26,6 @@ public class FPS : MonoBehaviour
         // Derived from the smoothed delta, e.g. 0.016 s gives 16.0 ms and 62 fps.
         float fps = 1.0f / deltaTime;
         string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
-        GUI.Label(rect, text, style);
+        UnityEngine.GUI.Label(rect, text, style);
     }
 }

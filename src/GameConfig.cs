@@ -1,11 +1,8 @@
 using System.IO;
 using System.Collections;
 using UnityEngine;
-using Stores;
 using System.Collections.Generic;
 using System;
-using UnityEngine.Networking;
-using Facebook.Unity;
 using SimpleJSON;
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
-using Stores;
 
 public class GameData : SingleInstance<GameData> {
     public static string LAST_DAY = "Common_LastDay";

@@ -1,5 +1,5 @@
 using UnityEngine;
-using zGUI.DevPackage;
+using GUI.DevPackage;
 using System;
 public class GameSetting : SingleInstance<GameSetting>
 {

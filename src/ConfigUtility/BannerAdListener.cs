@@ -3,16 +3,6 @@ using UnityEngine;
 
 namespace ConfigUtility
 {	
-	public class AdLoadedEventArgs: EventArgs
-	{
-		public AdLoadedEventArgs(){
-
-		}
-
-		public string Source { get; set; }
-		public string Id { get; set; }
-	}
-
 	public class BannerAdListener : AndroidJavaProxy, IBannerAdListener
 	{
 	    /// <summary>

@@ -19,4 +19,18 @@ namespace ConfigUtility
         event EventHandler<EventArgs> OnClick;
         event EventHandler<EventArgs> OnDismiss;
     }
+
+    public interface IBannerAdListener {
+        event EventHandler<EventArgs> OnSuccess;
+        event EventHandler<EventArgs> OnFailure;
+        event EventHandler<EventArgs> OnClick;
+    }
+
+    public interface IInterstitialAdListener {
+        event EventHandler<EventArgs> OnSuccess;
+        event EventHandler<EventArgs> OnFailure;
+        event EventHandler<EventArgs> OnShow;
+        event EventHandler<EventArgs> OnClick;
+        event EventHandler<EventArgs> OnDismiss;
+    }
 }

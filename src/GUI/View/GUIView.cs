@@ -52,6 +52,14 @@ namespace GUI.View
             }
         }
 
+        /// <summary>
+        /// At the prefab's own scale, at the parent's centre, shown directly.
+        /// </summary>
+        public static GameObject PresentPopoverViewFormPath(string targetTransformParent, string objectPath)
+        {
+            return PresentPopoverViewFormPath(targetTransformParent, objectPath, Vector3.one, Vector3.zero);
+        }
+
         public static GameObject PresentPopoverViewFormPath(string targetTransformParent, string objectPath, Vector3 localScale, Vector3 targetLocalPos,
             presentType type = presentType.directly, float duration = 0.5f, Ease ease = Ease.Linear, bool ignoreTimeScale = true, bool addToSubviews = false)
         {

@@ -1,0 +1,108 @@
+// The host: plays Unity's part for the game. It builds the scenes (Scenes.cs), steps frames on the
+// engine stand-in, runs the player's commands and prints the screen.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Host
+{
+    static Dictionary<FieldInfo, object> initialStatics;
+    static int printedLog;
+
+    /// <summary>A fresh world: no objects, clock at 0, the game's statics as at program start, then the loading scene.</summary>
+    public static void Start()
+    {
+        ResetWorld();
+        Engine.LoadSceneNow("Scene/loading");
+        Settle();
+    }
+
+    public static void ResetWorld()
+    {
+        RestoreStatics();
+        Engine.Reset();
+        Engine.SceneBuilder = Scenes.Build;
+        Resources.Provider = Scenes.LoadAsset;
+        printedLog = 0;
+    }
+
+    /// <summary>The game's static fields go back to their values at program start (collections copied).</summary>
+    static void RestoreStatics()
+    {
+        var types = typeof(GameConfig).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition).ToList();
+        types.AddRange(types.Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(SingleInstance<>)).Select(t => t.BaseType).ToList());
+        var fields = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<") ).ToList();
+        if (initialStatics == null)
+        {
+            initialStatics = new Dictionary<FieldInfo, object>();
+            foreach (var f in fields) initialStatics[f] = Copy(f.GetValue(null));
+        }
+        foreach (var kv in initialStatics) kv.Key.SetValue(null, Copy(kv.Value));
+    }
+    static object Copy(object v)
+    {
+        if (v is Array a) return a.Clone();
+        if (v != null && v.GetType().IsGenericType && (v is IList || v is IDictionary)) return Activator.CreateInstance(v.GetType(), v);
+        return v;
+    }
+
+    /// <summary>Runs frames until nothing more is due within a second of simulated time (at most maxSeconds).</summary>
+    public static void Settle(float maxSeconds = 30f)
+    {
+        double end = Time.timeAsDouble + maxSeconds;
+        for (int i = 0; i < 3; i++) Engine.Step();
+        while (!Engine.QuitRequested && Time.timeAsDouble < end && Engine.Busy(1.0, DG.Tweening.DOTween.AnyFiniteTweenRunning)) Engine.Step();
+    }
+
+    /// <summary>Runs one command line; false when the game has quit.</summary>
+    public static bool Command(string line)
+    {
+        var parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return true;
+        string arg = parts.Length > 1 ? parts[1].Trim() : "";
+        switch (parts[0].ToLowerInvariant())
+        {
+            case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "tap": Tap(arg); break;
+            case "back": Input.PressKey(KeyCode.Escape); break;
+            case "pause": Broadcast("OnApplicationPause", true); break;
+            case "resume": Broadcast("OnApplicationPause", false); break;
+            case "quit": Broadcast("OnApplicationQuit", null); Engine.QuitRequested = true; return false;
+            default: Engine.AddLog("unknown command: " + line); return true;
+        }
+        Settle();
+        return !Engine.QuitRequested;
+    }
+
+    static void Broadcast(string message, object arg)
+    {
+        foreach (var go in Engine.AllObjects())
+            foreach (var mb in go.GetComponents<MonoBehaviour>())
+                Engine.CallMessage(mb, message, arg == null ? null : new[] { arg });
+    }
+
+    /// <summary>Clicks the active, interactable button of that name.</summary>
+    public static void Tap(string name)
+    {
+        var button = Engine.AllObjects().Where(g => g.activeInHierarchy && string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase))
+            .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.interactable);
+        if (button == null) { Engine.AddLog("no button " + name + " on screen"); return; }
+        button.Click();
+    }
+
+    public static string Screen()
+    {
+        var sb = new StringBuilder();
+        sb.AppendLine("== scene: " + Engine.LoadedScene + "  (t=" + Time.time.ToString("0.0") + "s)");
+        if (Engine.LoadedScene == "Scene/main") Scenes.PrintMain(sb);
+        for (; printedLog < Engine.Log.Count; printedLog++) sb.AppendLine("  log: " + Engine.Log[printedLog]);
+        if (Engine.ExceptionCount > 0) sb.AppendLine("  exceptions so far: " + Engine.ExceptionCount);
+        return sb.ToString();
+    }
+}

@@ -1,0 +1,8 @@
+namespace ConfigUtility
+{
+    public enum BannerPosition
+    {
+        Top,
+        Bottom
+    }
+}

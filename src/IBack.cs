@@ -1,0 +1,4 @@
+public interface IBack
+{
+	void OnBackBtnTap();
+}

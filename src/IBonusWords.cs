@@ -1,0 +1,4 @@
+public interface IBonusWords
+{
+	void OnBonusWordBtnTap();
+}

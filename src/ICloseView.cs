@@ -1,0 +1,4 @@
+public interface ICloseView
+{
+	void CloseView();
+}

@@ -1,0 +1,4 @@
+public interface IDic
+{
+	void OnDictionaryBtnTap();
+}

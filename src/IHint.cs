@@ -1,0 +1,4 @@
+public interface IHint
+{
+	void OnHintBtnTap();
+}

@@ -1,0 +1,4 @@
+public interface IInvite
+{
+	void OnInviteBtnTap();
+}

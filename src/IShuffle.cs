@@ -1,0 +1,4 @@
+public interface IShuffle
+{
+	void OnShuffleBtnTap();
+}

@@ -1,0 +1,4 @@
+public interface IVideo
+{
+	void OnVideoBtnTap();
+}

@@ -1,0 +1,14 @@
+// Stand-in for Unity.IO.Compression (the GZip port for Unity): hands on to System.IO.Compression.
+using System.IO;
+
+namespace Unity.IO.Compression
+{
+    public enum CompressionMode { Decompress = 0, Compress = 1 }
+    public class GZipStream : System.IO.Compression.GZipStream
+    {
+        public GZipStream(Stream stream, CompressionMode mode)
+            : base(stream, mode == CompressionMode.Compress ? System.IO.Compression.CompressionMode.Compress : System.IO.Compression.CompressionMode.Decompress) { }
+        public GZipStream(Stream stream, CompressionMode mode, bool leaveOpen)
+            : base(stream, mode == CompressionMode.Compress ? System.IO.Compression.CompressionMode.Compress : System.IO.Compression.CompressionMode.Decompress, leaveOpen) { }
+    }
+}

@@ -1,0 +1,339 @@
+// Stand-in for Unity's UI (UnityEngine.UI), UnityEngine.Events and UnityEngine.EventSystems: plain
+// data holders; Button.onClick and EventTrigger entries are called by the host's taps.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+        public Rect rect = new Rect(0, 0, 100, 100);
+        public Texture2D texture;
+        public Vector2 pivot;
+        public Bounds bounds;
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, pivot = pivot }; }
+    }
+    public struct Bounds { public Vector3 center, size, extents; }
+    public class Texture : Object { public int width = 1, height = 1; }
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+        public void Apply() { }
+    }
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        readonly System.Collections.Generic.Dictionary<string, Color> colors = new System.Collections.Generic.Dictionary<string, Color>();
+        public Material() { }
+        public Material(Material m) { color = m.color; }
+        public void SetColor(string property, Color value) { colors[property] = value; }
+        public Color GetColor(string property) { return colors.TryGetValue(property, out var c) ? c : Color.clear; }
+    }
+    public static class ColorUtility
+    {
+        public static string ToHtmlStringRGBA(Color c) { Color32 x = c; return x.r.ToString("X2") + x.g.ToString("X2") + x.b.ToString("X2") + x.a.ToString("X2"); }
+        public static string ToHtmlStringRGB(Color c) { return ToHtmlStringRGBA(c).Substring(0, 6); }
+        public static bool TryParseHtmlString(string s, out Color color)
+        {
+            color = Color.white;
+            s = s.TrimStart('#');
+            if ((s.Length != 6 && s.Length != 8) || !uint.TryParse(s, System.Globalization.NumberStyles.HexNumber, null, out var v)) return false;
+            if (s.Length == 6) v = (v << 8) | 0xFF;
+            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+            return true;
+        }
+    }
+    public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
+    public class Font : Object { }
+
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool interactable = true;
+        public bool blocksRaycasts = true;
+        public bool ignoreParentGroups;
+    }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public sealed class Canvas : Behaviour
+    {
+        public int sortingOrder;
+        public bool overrideSorting;
+        public string sortingLayerName = "Default";
+        public RenderMode renderMode;
+        public Camera worldCamera;
+        public float scaleFactor = 1f;
+        public bool pixelPerfect;
+        public static void ForceUpdateCanvases() { }
+    }
+    public abstract class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material material = new Material();
+        public Material sharedMaterial;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+    }
+    public sealed class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; public bool flipX, flipY; }
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5f;
+        public bool orthographic = true;
+        public Color backgroundColor = Color.black;
+        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
+        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
+    }
+    public struct Vector2Int { public int x, y; public Vector2Int(int x, int y) { this.x = x; this.y = y; } }
+
+    public static class RectTransformUtility
+    {
+        /// <summary>Screen pixels are world units here (an overlay canvas), so the point is the rect's local point.</summary>
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z));
+            return true;
+        }
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) { return RectangleContainsScreenPoint(rect, screenPoint, null); }
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            Vector2 p; ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out p);
+            return rect.rect.Contains(p);
+        }
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    /// <summary>Runtime listeners, and persistent ones (target and method, as the scene wires them) that Instantiate points at the copies.</summary>
+    public abstract class UnityEventBase
+    {
+        internal readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
+        public void AddPersistentListener(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+        public int GetPersistentEventCount() { return persistent.Count; }
+        public abstract void RemoveAllListeners();
+        internal UnityEventBase CloneRemapped(Func<Object, Object> map)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            foreach (var p in persistent) copy.persistent.Add(new KeyValuePair<Object, string>(map(p.Key), p.Value));
+            return copy;
+        }
+        protected void InvokePersistent(object[] args)
+        {
+            foreach (var p in persistent.ToArray())
+            {
+                if (!p.Key) continue;
+                var mb = p.Key as MonoBehaviour;
+                if (mb != null) Engine.CallMessage(mb, p.Value, args);
+                else if (p.Key is GameObject go && p.Value == "SetActive" && args != null) go.SetActive((bool)args[0]);
+            }
+        }
+    }
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        public override void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke()
+        {
+            InvokePersistent(null);
+            foreach (var l in listeners.ToArray()) Engine.Run(() => l());
+        }
+    }
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
+        public override void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke(T0 arg)
+        {
+            InvokePersistent(new object[] { arg });
+            foreach (var l in listeners.ToArray()) Engine.Run(() => l(arg));
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position, delta, pressPosition;
+        public GameObject pointerPress, pointerEnter;
+        public int pointerId;
+        public PointerEventData(EventSystem system) { }
+    }
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public class UIBehaviour : MonoBehaviour { }
+    public class EventSystem : UIBehaviour
+    {
+        static EventSystem fallback;
+        /// <summary>The scene's event system; one is made when the scene has none.</summary>
+        public static EventSystem current
+        {
+            get
+            {
+                var es = Object.FindObjectOfType<EventSystem>();
+                if (es == null) { if (fallback == null) fallback = new GameObject("EventSystem").AddComponent<EventSystem>(); es = fallback; }
+                return es;
+            }
+        }
+        /// <summary>The host says whether the pointer is over a UI element (a tapped button).</summary>
+        public static bool PointerOverUI;
+        public bool IsPointerOverGameObject() { return PointerOverUI; }
+        public bool IsPointerOverGameObject(int pointerId) { return PointerOverUI; }
+        public GameObject currentSelectedGameObject;
+    }
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+    public class EventTrigger : MonoBehaviour
+    {
+        [Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+        public List<Entry> triggers = new List<Entry>();
+        /// <summary>Host side: runs the entries of one event type.</summary>
+        public void Raise(EventTriggerType type, BaseEventData data)
+        {
+            foreach (var e in triggers.ToArray()) if (e.eventID == type) e.callback.Invoke(data);
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] private Color m_Color = Color.white;
+        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public bool raycastTarget = true;
+        public Material material;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
+        public void SetAllDirty() { }
+        public void SetNativeSize() { }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
+    }
+    public abstract class MaskableGraphic : Graphic { public bool maskable = true; }
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] private string m_Text = "";
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        public int fontSize = 14;
+        public Font font;
+        public TextAnchor alignment;
+        public FontStyle fontStyle;
+        public bool resizeTextForBestFit;
+        public int resizeTextMaxSize = 40, resizeTextMinSize = 10;
+        public float lineSpacing = 1;
+        public bool supportRichText = true;
+        public HorizontalWrapMode horizontalOverflow;
+        public VerticalWrapMode verticalOverflow;
+        public float preferredWidth { get { return m_Text.Length * fontSize * 0.6f; } }
+        public float preferredHeight { get { return fontSize * 1.2f; } }
+    }
+    public enum HorizontalWrapMode { Wrap, Overflow }
+    public enum VerticalWrapMode { Truncate, Overflow }
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public Sprite sprite;
+        public Sprite overrideSprite;
+        public Type type;
+        public FillMethod fillMethod;
+        public float fillAmount = 1f;
+        public bool fillClockwise = true;
+        public int fillOrigin;
+        public bool preserveAspect;
+    }
+    public class RawImage : MaskableGraphic { public Texture texture; }
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+        public Graphic targetGraphic;
+        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+    }
+    public class Button : Selectable
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        /// <summary>Host side: a tap, as Unity's pointer click gives it (ignored when not interactable).</summary>
+        public void Click() { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
+    }
+    public class Toggle : Selectable
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        public bool isOn;
+        public ToggleEvent onValueChanged = new ToggleEvent();
+    }
+    public class Slider : Selectable { public float value, minValue, maxValue = 1; }
+    public class GraphicRaycaster : UIBehaviour { }
+    public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
+    public class RectMask2D : UIBehaviour { }
+    public class Outline : UIBehaviour { public Color effectColor; }
+    public class Shadow : UIBehaviour { public Color effectColor; }
+    public class CanvasScaler : UIBehaviour { public Vector2 referenceResolution; public float matchWidthOrHeight; }
+    public class LayoutElement : UIBehaviour { public float preferredWidth, preferredHeight, minWidth, minHeight; }
+    public class ContentSizeFitter : UIBehaviour { }
+    public abstract class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset(); public TextAnchor childAlignment; }
+    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing; public bool childControlWidth, childControlHeight, childForceExpandWidth, childForceExpandHeight; }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
+        public Vector2 cellSize = new Vector2(100, 100);
+        public Vector2 spacing;
+        public Constraint constraint;
+        public int constraintCount = 2;
+    }
+    public class AspectRatioFitter : UIBehaviour
+    {
+        public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
+        public AspectMode aspectMode;
+        public float aspectRatio = 1;
+    }
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    {
+        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
+        public RectTransform content;
+        public RectTransform viewport;
+        public bool horizontal = true, vertical = true;
+        public Vector2 normalizedPosition;
+        public float verticalNormalizedPosition = 1, horizontalNormalizedPosition;
+        public Vector2 velocity;
+        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+        public virtual void OnBeginDrag(PointerEventData eventData) { }
+        public virtual void OnDrag(PointerEventData eventData) { }
+        public virtual void OnEndDrag(PointerEventData eventData) { }
+        public void StopMovement() { velocity = Vector2.zero; }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    [Serializable] public class RectOffset { public int left, right, top, bottom; public RectOffset() { } public RectOffset(int l, int r, int t, int b) { left = l; right = r; top = t; bottom = b; } }
+}
