@@ -57,7 +57,8 @@ public static class Host
     {
         double end = Time.timeAsDouble + maxSeconds;
         for (int i = 0; i < 3; i++) Engine.Step();
-        while (!Engine.QuitRequested && Time.timeAsDouble < end && Engine.Busy(1.0, DG.Tweening.DOTween.AnyFiniteTweenRunning)) Engine.Step();
+        while (!Engine.QuitRequested && Time.timeAsDouble < end
+            && (Time.frameCount - Engine.SceneLoadFrame < 3 || Engine.Busy(1.0, DG.Tweening.DOTween.AnyFiniteTweenRunning))) Engine.Step();
     }
 
     /// <summary>Runs one command line; false when the game has quit.</summary>

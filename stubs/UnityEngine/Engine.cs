@@ -32,6 +32,8 @@ namespace UnityEngine
         public static readonly List<string> Log = new List<string>();
         public static bool QuitRequested;
         public static string LoadedScene = "";
+        /// <summary>The frame in which the last scene was loaded.</summary>
+        public static int SceneLoadFrame;
         public static float FrameStep = 1f / 30f;
 
         sealed class InvokeEntry { public MonoBehaviour target; public string method; public double at; public float repeat; }
@@ -42,7 +44,11 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             OnFrame = null; SceneBuilder = null; ExceptionCount = 0; Log.Clear(); QuitRequested = false;
             pendingScene = null; LoadedScene = ""; deferDepth = 0;
-            Time.Reset(); Input.Clear(); PlayerPrefs.Reload(); Resources.Clear();
+            Time.Reset(); Input.Clear(); PlayerPrefs.Reload(); Resources.Clear(); GUI.Labels.Clear();
+            UnityEngine.AndroidStandIns.AdManager.Reset();
+            Assets.SimpleAndroidNotifications.NotificationManager.Scheduled.Clear();
+            TORVONO.FlurryAnalytics.Instance.Events.Clear();
+            UnityEngine.Purchasing.StandInStore.Current = null;
         }
 
         internal static int Register(GameObject go) { objects.Add(go); return ++serial; }
@@ -242,6 +248,7 @@ namespace UnityEngine
             pendingScene = null;
             foreach (var root in Roots().ToArray()) if (!root.dontDestroy) DestroyNow(root);
             LoadedScene = name;
+            SceneLoadFrame = Time.frameCount;
             BeginDeferred();
             try { SceneBuilder?.Invoke(name); }
             finally { EndDeferred(); }

@@ -73,6 +73,7 @@ namespace UnityEngine.AndroidStandIns
             }
         }
         public string getPackageName() { return Application.identifier; }
+        public void runOnUiThread(AndroidJavaRunnable runnable) { runnable(); }
     }
 
     [JavaClass("com.unity3d.player.UnityPlayer")]

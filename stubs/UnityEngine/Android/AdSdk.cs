@@ -1,0 +1,124 @@
+// Stand-ins for the Java classes of the ad SDK (com.utility.*) and java.util.ArrayList that
+// ConfigUtilityClient reaches through the bridge: ads load at once and report to their listener;
+// showing one reports onShow, then (a rewarded video) onFinishWithReward, then onDismiss.
+using System.Collections.Generic;
+
+namespace UnityEngine.AndroidStandIns
+{
+    [JavaClass("java.util.ArrayList")]
+    public class ArrayList
+    {
+        public readonly List<object> items = new List<object>();
+        public bool add(object o) { items.Add(o); return true; }
+        public int size() { return items.Count; }
+    }
+
+    [JavaClass("com.utility.ad.google.GoogleAdAdParser")] public class GoogleAdAdParser { }
+    [JavaClass("com.utility.ad.parser.PriorityAdParser")] public class PriorityAdParser { }
+    [JavaClass("com.utility.ad.facebook.FacebookAdParser")] public class FacebookAdParser { }
+
+    [JavaClass("com.utility.ConfigUtility")]
+    public class ConfigUtility
+    {
+        static readonly ConfigUtility instance = new ConfigUtility();
+        public string host, config;
+        public static ConfigUtility getInstance() { return instance; }
+        public void initialize(Activity activity, string host, string localConfig, ArrayList parsers)
+        {
+            this.host = host; config = localConfig;
+            Debug.Log("Ad SDK stand-in: config initialized with " + parsers.size() + " parsers");
+        }
+    }
+
+    static class Listener
+    {
+        internal static void Tell(AndroidJavaProxy listener, string method, params object[] args)
+        {
+            if (listener != null) listener.Invoke(method, args);
+        }
+    }
+
+    [JavaClass("com.utility.ad.interstitial.InterstitialAd")]
+    public class InterstitialAd
+    {
+        internal AndroidJavaProxy listener;
+        internal bool loaded;
+        public readonly string placement;
+        public InterstitialAd(string placement) { this.placement = placement; }
+        public void load(AndroidJavaProxy l) { listener = l; loaded = true; Listener.Tell(l, "onSuccess", this); }
+        public bool isLoaded() { return loaded; }
+    }
+
+    [JavaClass("com.utility.ad.AdManager")]
+    public static class AdManager
+    {
+        static readonly Dictionary<string, InterstitialAd> interstitials = new Dictionary<string, InterstitialAd>();
+        static AndroidJavaProxy rewardListener;
+        static bool rewardLoaded;
+        public static int preferedBannerSize;
+        public static int shownInterstitials, shownRewards;
+
+        internal static void Reset() { interstitials.Clear(); rewardListener = null; rewardLoaded = false; shownInterstitials = shownRewards = 0; }
+        public static void setPreferedBannerSize(int size) { preferedBannerSize = size; }
+        public static InterstitialAd getInterstitialAd(string placement)
+        {
+            InterstitialAd ad;
+            if (!interstitials.TryGetValue(placement, out ad)) interstitials[placement] = ad = new InterstitialAd(placement);
+            return ad;
+        }
+        public static void onCreate(Activity a) { }
+        public static void onStart(Activity a) { }
+        public static void onResume(Activity a) { }
+        public static void onPause(Activity a) { }
+        public static void onStop(Activity a) { }
+        public static void onDestroy(Activity a) { }
+        public static void onOritationChange(int orientation) { }
+
+        public static bool showInterAd(string placement, int placeId)
+        {
+            InterstitialAd ad;
+            if (!interstitials.TryGetValue(placement, out ad) || !ad.loaded) return false;
+            ad.loaded = false;
+            shownInterstitials++;
+            Debug.Log("Ad SDK stand-in: interstitial shown");
+            Listener.Tell(ad.listener, "onShow", ad, "standin", placement);
+            Listener.Tell(ad.listener, "onDismiss", ad);
+            return true;
+        }
+
+        public static void loadRewardAd(AndroidJavaProxy listener)
+        {
+            rewardListener = listener;
+            rewardLoaded = true;
+            Listener.Tell(listener, "onSuccess", new object());
+        }
+        public static bool isRewardAdLoaded() { return rewardLoaded; }
+        public static bool showReward()
+        {
+            if (!rewardLoaded) return false;
+            rewardLoaded = false;
+            shownRewards++;
+            Debug.Log("Ad SDK stand-in: rewarded video shown");
+            var ad = new object();
+            Listener.Tell(rewardListener, "onShow", ad, "standin", "reward");
+            Listener.Tell(rewardListener, "onFinishWithReward", ad);
+            Listener.Tell(rewardListener, "onDismiss", ad);
+            return true;
+        }
+    }
+
+    [JavaClass("com.utility.unity.plugin.AdViewClient")]
+    public class AdViewClient
+    {
+        AndroidJavaProxy listener;
+        public int position;
+        public bool visible = true, loaded;
+        public AdViewClient(string placement, Activity activity, int position) { this.position = position; }
+        public void setPosition(int p) { position = p; }
+        public void load(AndroidJavaProxy l) { listener = l; loaded = true; Debug.Log("Ad SDK stand-in: banner loaded"); Listener.Tell(l, "onSuccess", this); }
+        public void setVisibility(bool show) { visible = show; Debug.Log("Ad SDK stand-in: banner " + (show ? "shown" : "hidden")); }
+        public void setVisibility(bool show, bool autopause) { setVisibility(show); }
+        public bool isLoaded() { return loaded; }
+        public void destroy() { loaded = false; }
+    }
+}

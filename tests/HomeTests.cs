@@ -1,0 +1,32 @@
+using Assets.SimpleAndroidNotifications;
+using UnityEngine;
+using Xunit;
+
+public class HomeTests : World
+{
+    [Fact]
+    public void FreshLaunchShowsHomeWithPlayAndStartingCoins()
+    {
+        Host.Start();
+
+        Assert.Equal(SceneType.Home, ApplicationSceneManager.Instance.PresentingSceneFSM.type);
+        Assert.Equal("Play", Scenes.Main.LevelText.text);
+        Assert.Equal("200", Scenes.Main.CoinText.text);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
+    public void AfterALevelIsStartedHomeShowsTheLevelAndBackQuitsWithAReminder()
+    {
+        Host.Start();
+        Host.Command("tap Play");
+        Host.Command("back");
+        Assert.Equal("Level 1", Scenes.Main.LevelText.text);
+
+        Host.Command("back");
+
+        Assert.True(Engine.QuitRequested);
+        Assert.Contains(NotificationManager.Scheduled, n => n.Message == "Your daily puzzle is waiting!");
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+}
