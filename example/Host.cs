@@ -28,6 +28,7 @@ public static class Host
         Engine.Reset();
         Engine.SceneBuilder = Scenes.Build;
         Resources.Provider = Scenes.LoadAsset;
+        Engine.OnFrame += Scenes.Observe;
         printedLog = 0;
     }
 
@@ -71,6 +72,11 @@ public static class Host
         {
             case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "tap": Tap(arg); break;
+            case "swipe": Swipe(arg); break;
+            case "dbg":
+                foreach (var g in Engine.AllObjects().Where(g => g.name == arg))
+                    Engine.AddLog("dbg " + g.name + " self=" + g.activeSelf + " hier=" + g.activeInHierarchy + " path=" + Path(g.transform) + " comps=" + string.Join(",", g.GetComponents<Component>().Select(c => c.GetType().Name + (c is Selectable sel ? "(int=" + sel.interactable + ",en=" + sel.enabled + ")" : ""))));
+                break;
             case "back": Input.PressKey(KeyCode.Escape); break;
             case "pause": Broadcast("OnApplicationPause", true); break;
             case "resume": Broadcast("OnApplicationPause", false); break;
@@ -88,13 +94,55 @@ public static class Host
                 Engine.CallMessage(mb, message, arg == null ? null : new[] { arg });
     }
 
-    /// <summary>Clicks the active, interactable button of that name.</summary>
+    /// <summary>Clicks the active, interactable button of that name (or the button showing a label of that name),
+    /// unless it belongs to a menu button that has left the screen.</summary>
     public static void Tap(string name)
     {
-        var button = Engine.AllObjects().Where(g => g.activeInHierarchy && string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase))
-            .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.interactable);
+        Func<GameObject, bool> named = g => g.activeInHierarchy && string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase);
+        var buttons = Engine.AllObjects().Where(named).Select(g => g.GetComponent<Button>() ?? g.GetComponentInParent<Button>())
+            .Where(b => b != null && b.interactable && b.isActiveAndEnabled && OnScreen(b.transform));
+        var button = buttons.FirstOrDefault();
         if (button == null) { Engine.AddLog("no button " + name + " on screen"); return; }
+        UnityEngine.EventSystems.EventSystem.PointerOverUI = true;
         button.Click();
+        Engine.Step();
+        UnityEngine.EventSystems.EventSystem.PointerOverUI = false;
+    }
+    static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+    static bool OnScreen(Transform t)
+    {
+        var menu = t.GetComponentInParent<UIViewAnimatableButton>();
+        return menu == null || menu.didEnter;
+    }
+
+    /// <summary>Presses the first tray letter, drags over the rest and lifts. A repeated letter takes the next
+    /// tray cell with that letter; '<' drags back onto the letter before the last.</summary>
+    public static void Swipe(string letters)
+    {
+        var cells = Scenes.Main.TrayLetters == null ? new List<WordGestureReceiver>()
+            : Scenes.Main.TrayLetters.GetComponentsInChildren<WordGestureReceiver>().ToList();
+        var path = new List<WordGestureReceiver>();
+        var used = new List<WordGestureReceiver>();
+        foreach (char ch in letters.ToUpperInvariant())
+        {
+            if (ch == '<') { if (path.Count >= 2) path.Add(path[path.Count - 2]); continue; }
+            var cell = cells.FirstOrDefault(c => !used.Contains(c) && c.letterText.text == ch.ToString());
+            if (cell == null) { Engine.AddLog("no tray letter " + ch); return; }
+            used.Add(cell);
+            path.Add(cell);
+        }
+        if (path.Count == 0) return;
+        Input.PressMouse(path[0].transform.position);
+        Engine.CallMessage(path[0], "OnMouseDown", null);
+        Engine.Step();
+        foreach (var cell in path.Skip(1))
+        {
+            Input.MoveMouse(cell.transform.position);
+            Engine.CallMessage(cell, "OnMouseEnter", null);
+            Engine.Step();
+        }
+        Input.ReleaseMouse(path[path.Count - 1].transform.position);
+        Engine.Step();
     }
 
     public static string Screen()
@@ -102,6 +150,8 @@ public static class Host
         var sb = new StringBuilder();
         sb.AppendLine("== scene: " + Engine.LoadedScene + "  (t=" + Time.time.ToString("0.0") + "s)");
         if (Engine.LoadedScene == "Scene/main") Scenes.PrintMain(sb);
+        if (Scenes.Seen.Count > 0) sb.AppendLine("  seen: " + string.Join("; ", Scenes.Seen));
+        Scenes.Seen.Clear();
         for (; printedLog < Engine.Log.Count; printedLog++) sb.AppendLine("  log: " + Engine.Log[printedLog]);
         if (Engine.ExceptionCount > 0) sb.AppendLine("  exceptions so far: " + Engine.ExceptionCount);
         return sb.ToString();

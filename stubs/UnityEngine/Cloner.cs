@@ -25,6 +25,7 @@ namespace UnityEngine
                 foreach (var pair in map.ToArray())
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
                     else if (pair.Key is Transform t) ((Transform)pair.Value).CopyFrom(t);
+                foreach (var pair in map) if (pair.Value is Component c && !(c is Transform)) FillDefaults(c);
                 if (parent != null) copy.transform.SetParent(parent, worldStays);
             }
             finally { Engine.EndDeferredQuiet(); }
@@ -53,6 +54,30 @@ namespace UnityEngine
                 cc.transform.SetParent(go.transform, false);
             }
             return go;
+        }
+
+        /// <summary>What Unity's deserialization gives a scene or prefab component: a serialized field that is
+        /// null holds an empty string, an empty array or list, or a new instance of its [Serializable] class.</summary>
+        internal static void FillDefaults(object target, int depth = 0)
+        {
+            if (depth > 6) return;
+            for (var t = target.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Serialized(f) || f.GetValue(target) != null) continue;
+                    var ft = f.FieldType;
+                    object value = null;
+                    if (ft == typeof(string)) value = "";
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) value = Array.CreateInstance(ft.GetElementType(), 0);
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(ft);
+                    else if (ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                        && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsGenericType && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        value = Activator.CreateInstance(ft);
+                        FillDefaults(value, depth + 1);
+                    }
+                    if (value != null) f.SetValue(target, value);
+                }
         }
 
         static bool Serialized(FieldInfo f)

@@ -103,11 +103,18 @@ namespace UnityEngine
             if (active) ActivateTree(go);
             else DeactivateTree(go);
         }
+        /// <summary>OnDisable for every enabled script of the subtree that is no longer active, even when a
+        /// callback on the way deactivates a child itself.</summary>
         static void DeactivateTree(GameObject go)
         {
-            foreach (var c in go.components.ToArray()) Disable(c as Behaviour, true);
-            foreach (var child in go.transform.children.ToArray())
-                if (child.gameObject.activeSelf) DeactivateTree(child.gameObject);
+            var enabled = new List<Behaviour>();
+            Collect(go, enabled);
+            foreach (var b in enabled) if (b.enabledCalled && !b.gameObject.activeInHierarchy) Disable(b, true);
+        }
+        static void Collect(GameObject go, List<Behaviour> list)
+        {
+            foreach (var c in go.components) if (c is Behaviour b && b.enabledCalled) list.Add(b);
+            foreach (var child in go.transform.children) Collect(child.gameObject, list);
         }
         static void Disable(Behaviour b, bool stopCoroutines)
         {
@@ -250,7 +257,11 @@ namespace UnityEngine
             LoadedScene = name;
             SceneLoadFrame = Time.frameCount;
             BeginDeferred();
-            try { SceneBuilder?.Invoke(name); }
+            try
+            {
+                SceneBuilder?.Invoke(name);
+                foreach (var go in AllObjects()) foreach (var c in go.components) if (!(c is Transform)) Cloner.FillDefaults(c);
+            }
             finally { EndDeferred(); }
             SceneManager.RaiseLoaded(name);
         }

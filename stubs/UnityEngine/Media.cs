@@ -15,7 +15,12 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool mute, loop, playOnAwake = true;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null && isActiveAndEnabled; }
+        /// <summary>Plays the clip; the log names it (a blank clip stands for the sound).</summary>
+        public void Play()
+        {
+            isPlaying = clip != null && isActiveAndEnabled;
+            if (isPlaying && !mute && volume > 0) Debug.Log("sound " + clip.name);
+        }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         public void UnPause() { isPlaying = clip != null; }
