@@ -73,10 +73,6 @@ public static class Host
             case "wait": Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
             case "tap": Tap(arg); break;
             case "swipe": Swipe(arg); break;
-            case "dbg":
-                foreach (var g in Engine.AllObjects().Where(g => g.name == arg))
-                    Engine.AddLog("dbg " + g.name + " self=" + g.activeSelf + " hier=" + g.activeInHierarchy + " path=" + Path(g.transform) + " comps=" + string.Join(",", g.GetComponents<Component>().Select(c => c.GetType().Name + (c is Selectable sel ? "(int=" + sel.interactable + ",en=" + sel.enabled + ")" : ""))));
-                break;
             case "back": Input.PressKey(KeyCode.Escape); break;
             case "pause": Broadcast("OnApplicationPause", true); break;
             case "resume": Broadcast("OnApplicationPause", false); break;
@@ -108,7 +104,6 @@ public static class Host
         Engine.Step();
         UnityEngine.EventSystems.EventSystem.PointerOverUI = false;
     }
-    static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
     static bool OnScreen(Transform t)
     {
         var menu = t.GetComponentInParent<UIViewAnimatableButton>();
@@ -122,13 +117,19 @@ public static class Host
         var cells = Scenes.Main.TrayLetters == null ? new List<WordGestureReceiver>()
             : Scenes.Main.TrayLetters.GetComponentsInChildren<WordGestureReceiver>().ToList();
         var path = new List<WordGestureReceiver>();
-        var used = new List<WordGestureReceiver>();
+        var selected = new List<WordGestureReceiver>();
         foreach (char ch in letters.ToUpperInvariant())
         {
-            if (ch == '<') { if (path.Count >= 2) path.Add(path[path.Count - 2]); continue; }
-            var cell = cells.FirstOrDefault(c => !used.Contains(c) && c.letterText.text == ch.ToString());
+            if (ch == '<')
+            {
+                if (selected.Count < 2) continue;
+                path.Add(selected[selected.Count - 2]);
+                selected.RemoveAt(selected.Count - 1);
+                continue;
+            }
+            var cell = cells.FirstOrDefault(c => !selected.Contains(c) && c.letterText.text == ch.ToString());
             if (cell == null) { Engine.AddLog("no tray letter " + ch); return; }
-            used.Add(cell);
+            selected.Add(cell);
             path.Add(cell);
         }
         if (path.Count == 0) return;

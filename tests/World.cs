@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>Each test starts from a fresh world: its own PlayerPrefs folder, no server, English.</summary>
@@ -17,5 +18,46 @@ public abstract class World : IDisposable
     public void Dispose()
     {
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
+    }
+
+    /// <summary>The words of levels 1 to 5 in Data/usl.</summary>
+    protected static readonly string[][] LevelWords =
+    {
+        new[] { "DOG", "GOD" }, new[] { "ART", "RAT", "TAR" }, new[] { "TEA", "EAT", "ATE" },
+        new[] { "STOP", "POTS", "TOP", "SPOT" }, new[] { "NEST", "NET", "TEN", "SENT" },
+    };
+
+    /// <summary>Runs the player's commands through the host, as typed in the example.</summary>
+    protected static void Do(params string[] commands) { foreach (var c in commands) Host.Command(c); }
+
+    /// <summary>Launches, taps Play and plays levels 1..n (tapping Next after each but the last).</summary>
+    protected static void PlayLevels(int n)
+    {
+        Host.Start();
+        Do("tap Play");
+        for (int level = 1; level <= n; level++)
+        {
+            foreach (var word in LevelWords[level - 1]) Do("swipe " + word);
+            if (level < n) Do("tap Next");
+        }
+    }
+
+    protected static SceneType Screen { get { return ApplicationSceneManager.Instance.PresentingSceneFSM.type; } }
+    protected static float Coins { get { return GameData.Instance.CoinBalance; } }
+
+    /// <summary>The grid's revealed letters, row by row ('_' hidden, ' ' no cell).</summary>
+    protected static string Grid
+    {
+        get
+        {
+            var level = Scenes.Main.Grid.LevelData;
+            return string.Join("/", Enumerable.Range(0, level.rowLength).Select(y => new string(Enumerable.Range(0, level.columnLength).Select(x =>
+            {
+                GameObject o;
+                if (!Scenes.Main.Grid.levelCellDic.TryGetValue(new Coordinate2D { x = x, y = y }, out o)) return ' ';
+                var cell = o.GetComponent<GameLetterGridCell>();
+                return cell.isReveal ? cell.Letter[0] : '_';
+            }).ToArray())));
+        }
     }
 }
