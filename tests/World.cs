@@ -15,9 +15,11 @@ public abstract class World : IDisposable
         Environment.SetEnvironmentVariable("STANDIN_LANGUAGE", null);
     }
 
+    /// <summary>No test may end with an exception logged by a script.</summary>
     public void Dispose()
     {
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
+        Xunit.Assert.Equal(0, Engine.ExceptionCount);
     }
 
     /// <summary>The words of levels 1 to 5 in Data/usl.</summary>

@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class ShopTests : World
+{
+    static int Hidden { get { return Grid.Count(c => c == '_'); } }
+
+    static void AtLevel2(int coins)
+    {
+        PlayLevels(1);
+        Do("tap Next");
+        GameData.TrySetCoinBalance(coins);
+    }
+
+    [Fact]
+    public void AHintSpendsItsPriceRevealsOneCellAndComesBackAfterARestart()
+    {
+        AtLevel2(500);
+        int hidden = Hidden;
+        Do("tap Hint");
+        float spent = 500 - GameConfig.Instance.HintRequiredCoins;
+        Assert.InRange(Coins, spent, spent + GameConfig.Instance.StarWordLetterRewardCoins);
+        Assert.Equal(hidden - 1, Hidden);
+        string grid = Grid;
+
+        Host.Start();
+        Do("tap Play");
+        Assert.Equal(grid, Grid);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
+    public void HintsThatFillAWordMatchIt()
+    {
+        AtLevel2(1000);
+        while (MatchedWordHandler.Instance.matchedLevelWord.Count == 0) Do("tap Hint");
+        string word = MatchedWordHandler.Instance.matchedLevelWord[0];
+        Assert.Contains(word, LevelWords[1]);
+    }
+
+    [Fact]
+    public void TooFewCoinsRevealNothingAndOpenTheShopAskingForCoins()
+    {
+        AtLevel2(10);
+        int hidden = Hidden;
+        Do("tap Hint");
+        Assert.Equal(hidden, Hidden);
+        Assert.Equal(10, Coins);
+        Assert.True(Scenes.Main.NeedMoreCoins.gameObject.activeInHierarchy);
+        Assert.Equal("You need more coins", Scenes.Main.NeedMoreCoins.text);
+    }
+
+    [Fact]
+    public void TheHalfPriceCardSurvivesARestartAndEndsOnTime()
+    {
+        Host.Start();
+        PlayerPrefs.SetString("count_down_for_half_price", DateTime.Now.AddSeconds(-10).Ticks.ToString());
+        PlayerPrefs.SetInt("cound_down_time", 60);
+        Host.Start();
+        Do("tap Play", "wait 2");
+        Assert.Equal("30", Scenes.Main.HintPrice.text);
+        Assert.Matches("00:(49|50)", Scenes.Main.HintCountdown.text);
+
+        PlayerPrefs.SetString("count_down_for_half_price", DateTime.Now.AddSeconds(-100).Ticks.ToString());
+        Host.Start();
+        Do("tap Play", "wait 2");
+        Assert.Equal("60", Scenes.Main.HintPrice.text);
+        Assert.False(PlayerPrefs.HasKey("count_down_for_half_price"));
+    }
+
+    [Fact]
+    public void TheStoreLeavesAPurchaseUnpaid()
+    {
+        Host.Start();
+        Do("tap Shop", "tap Buy 3");
+        Assert.Equal(200, Coins);
+        Assert.Equal(0, GameData.Instance.IAPCount);
+        Assert.Contains(Engine.Log, l => l.StartsWith("OnPurchaseFailed"));
+    }
+
+    [Fact]
+    public void AnApprovedPurchasePaysCoinsAndRemovesAdsButTheReceiptCheckSaysNo()
+    {
+        Host.Start();
+        Do("tap Shop");
+        StandInStore.ApproveNextPurchase();
+        Do("tap Buy 3", "wait 2");
+        Assert.Equal(200 + GUIIAPHandler.iapCoinsNumber[3], Coins);
+        Assert.Equal(1, GameData.Instance.IAPCount);
+        Assert.True(AdController.Instance.DontShowADEveryAgain);
+        Assert.Equal(0, GameData.Instance.RealIAPCount);
+    }
+
+    [Fact]
+    public void RestoreOffAppleIsNotSupportedAndClosingOffersTheRewardVideo()
+    {
+        Host.Start();
+        Do("tap Shop", "tap Restore");
+        Assert.Contains(Engine.Log, l => l.Contains("RestorePurchases FAIL. Not supported"));
+        Do("tap Close");
+        Assert.NotNull(GuideViewController.Instance.rewardVideoPanel);
+        Assert.True(GuideViewController.Instance.rewardVideoPanel.activeInHierarchy);
+    }
+
+    [Fact]
+    public void LowCoinsOnTheConfiguredStreakOfLevelStartsOpenTheOffer()
+    {
+        PlayLevels(1);
+        GameData.TrySetCoinBalance(10);
+        Do("tap Next", "back", "tap Play", "back");
+        Assert.False(Scenes.OnSale.activeSelf);
+        Do("tap Play");
+        Assert.True(Scenes.OnSale.activeSelf);
+    }
+
+    [Fact]
+    public void TheLaunchOfferNeedsTheDayTheHourTheChanceLevelTenAndAds()
+    {
+        Host.Start();
+        var vc = UIViewController.Instance;
+        GUI.GuiDateTime.GUIDateTime.Instance.isNewDay = false;
+        int today = DateTime.Now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)DateTime.Now.DayOfWeek;
+        var offer = new SpecialOfferInLaunchConfig { days = new[] { today }, timespan = new[] { 0, 24 }, prob = 1 };
+        GameConfig.Instance.PopupInLaunch = new[] { offer };
+        Assert.False(vc.isPopupViewAboutToShow());
+
+        GameData.TrySetLastPlayingLevelOrder(10);
+        Assert.True(vc.isPopupViewAboutToShow());
+        Assert.True(vc.lastchecksaleflag);
+
+        offer.days = new[] { today % 7 + 1 };
+        Assert.False(vc.isPopupViewAboutToShow());
+        offer.days = new[] { today };
+        offer.timespan = new[] { 0, 0 };
+        Assert.False(vc.isPopupViewAboutToShow());
+        offer.timespan = new[] { 0, 24 };
+        offer.prob = -1;
+        Assert.False(vc.isPopupViewAboutToShow());
+        offer.prob = 1;
+        AdController.TrySetDontShowADEveryAgain(true);
+        Assert.False(vc.isPopupViewAboutToShow());
+
+        GUI.GuiDateTime.GUIDateTime.Instance.isNewDay = true;
+        Assert.True(vc.isPopupViewAboutToShow());
+    }
+}
