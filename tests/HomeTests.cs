@@ -7,7 +7,7 @@ public class HomeTests : World
     [Fact]
     public void FreshLaunchShowsHomeWithPlayAndStartingCoins()
     {
-        Host.Start();
+        Launch();
 
         Assert.Equal(SceneType.Home, ApplicationSceneManager.Instance.PresentingSceneFSM.type);
         Assert.Equal("Play", Scenes.Main.LevelText.text);
@@ -18,7 +18,7 @@ public class HomeTests : World
     [Fact]
     public void AfterALevelIsStartedHomeShowsTheLevelAndBackQuitsWithAReminder()
     {
-        Host.Start();
+        Launch();
         Host.Command("tap Play");
         Host.Command("back");
         Assert.Equal("Level 1", Scenes.Main.LevelText.text);

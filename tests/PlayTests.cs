@@ -18,7 +18,7 @@ public class PlayTests : World
         Do("swipe TRA");
         Assert.Contains("feedback wrong", Scenes.Seen);
 
-        Host.Start();
+        Launch();
         Do("tap Play");
         Assert.Equal("R  /A__/T _/  _", Grid);
         Assert.Equal(0, Engine.ExceptionCount);
@@ -53,7 +53,7 @@ public class PlayTests : World
     [Fact]
     public void TheStarWordPaysStarCoinsPerCell()
     {
-        Host.Start();
+        Launch();
         Do("tap Play", "swipe DOG");
         Assert.Equal(200 + 3 * GameConfig.Instance.StarWordLetterRewardCoins, Coins);
     }

@@ -34,7 +34,7 @@ public class RulesTests : World
     [Fact]
     public void CombosAddTheirBrilliancePointsClampedToTheLastEntry()
     {
-        Host.Start();
+        Launch();
         GameData.Instance.PlayingGameCombos = 2;
         Assert.Equal(2, GameData.Instance.PlayingGameBrilliancePoint);
         GameData.Instance.PlayingGameCombos = 9;

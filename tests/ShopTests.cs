@@ -26,7 +26,7 @@ public class ShopTests : World
         Assert.Equal(hidden - 1, Hidden);
         string grid = Grid;
 
-        Host.Start();
+        Launch();
         Do("tap Play");
         Assert.Equal(grid, Grid);
         Assert.Equal(0, Engine.ExceptionCount);
@@ -56,16 +56,16 @@ public class ShopTests : World
     [Fact]
     public void TheHalfPriceCardSurvivesARestartAndEndsOnTime()
     {
-        Host.Start();
+        Launch();
         PlayerPrefs.SetString("count_down_for_half_price", DateTime.Now.AddSeconds(-10).Ticks.ToString());
         PlayerPrefs.SetInt("cound_down_time", 60);
-        Host.Start();
+        Launch();
         Do("tap Play", "wait 2");
         Assert.Equal("30", Scenes.Main.HintPrice.text);
         Assert.Matches("00:(49|50)", Scenes.Main.HintCountdown.text);
 
         PlayerPrefs.SetString("count_down_for_half_price", DateTime.Now.AddSeconds(-100).Ticks.ToString());
-        Host.Start();
+        Launch();
         Do("tap Play", "wait 2");
         Assert.Equal("60", Scenes.Main.HintPrice.text);
         Assert.False(PlayerPrefs.HasKey("count_down_for_half_price"));
@@ -74,7 +74,7 @@ public class ShopTests : World
     [Fact]
     public void TheStoreLeavesAPurchaseUnpaid()
     {
-        Host.Start();
+        Launch();
         Do("tap Shop", "tap Buy 3");
         Assert.Equal(200, Coins);
         Assert.Equal(0, GameData.Instance.IAPCount);
@@ -84,7 +84,7 @@ public class ShopTests : World
     [Fact]
     public void AnApprovedPurchasePaysCoinsAndRemovesAdsButTheReceiptCheckSaysNo()
     {
-        Host.Start();
+        Launch();
         Do("tap Shop");
         StandInStore.ApproveNextPurchase();
         Do("tap Buy 3", "wait 2");
@@ -97,7 +97,7 @@ public class ShopTests : World
     [Fact]
     public void RestoreOffAppleIsNotSupportedAndClosingOffersTheRewardVideo()
     {
-        Host.Start();
+        Launch();
         Do("tap Shop", "tap Restore");
         Assert.Contains(Engine.Log, l => l.Contains("RestorePurchases FAIL. Not supported"));
         Do("tap Close");
@@ -119,7 +119,7 @@ public class ShopTests : World
     [Fact]
     public void TheLaunchOfferNeedsTheDayTheHourTheChanceLevelTenAndAds()
     {
-        Host.Start();
+        Launch();
         var vc = UIViewController.Instance;
         GUI.GuiDateTime.GUIDateTime.Instance.isNewDay = false;
         int today = DateTime.Now.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)DateTime.Now.DayOfWeek;

@@ -22,6 +22,15 @@ public abstract class World : IDisposable
         Xunit.Assert.Equal(0, Engine.ExceptionCount);
     }
 
+    /// <summary>Puts a downloaded config (the bundled one, changed) where GameConfig reads it first.</summary>
+    protected void WriteOnlineConfig(Action<System.Text.Json.Nodes.JsonNode> change)
+    {
+        var node = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Data/newword.json")));
+        change(node);
+        Directory.CreateDirectory(DataPath);
+        File.WriteAllText(Path.Combine(DataPath, "config_online.json"), node.ToJsonString());
+    }
+
     /// <summary>The words of levels 1 to 5 in Data/usl.</summary>
     protected static readonly string[][] LevelWords =
     {
@@ -32,10 +41,17 @@ public abstract class World : IDisposable
     /// <summary>Runs the player's commands through the host, as typed in the example.</summary>
     protected static void Do(params string[] commands) { foreach (var c in commands) Host.Command(c); }
 
+    /// <summary>Launches the game and closes the daily reward that a first launch of the day shows.</summary>
+    protected static void Launch()
+    {
+        Host.Start();
+        if (UIViewController.Instance.currentPresendingViewObjectStack.Count > 0) Do("back");
+    }
+
     /// <summary>Launches, taps Play and plays levels 1..n (tapping Next after each but the last).</summary>
     protected static void PlayLevels(int n)
     {
-        Host.Start();
+        Launch();
         Do("tap Play");
         for (int level = 1; level <= n; level++)
         {

@@ -36,12 +36,16 @@ namespace UnityEngine
         public static int SceneLoadFrame;
         public static float FrameStep = 1f / 30f;
 
+        static readonly List<KeyValuePair<double, Action>> later = new List<KeyValuePair<double, Action>>();
+        /// <summary>Runs an action after the given simulated seconds, in a later frame (a device's asynchronous callbacks).</summary>
+        public static void Later(float delay, Action action) { later.Add(new KeyValuePair<double, Action>(Time.timeAsDouble + delay, action)); }
+
         sealed class InvokeEntry { public MonoBehaviour target; public string method; public double at; public float repeat; }
 
         /// <summary>Clears the whole world: objects, clock, invokes, coroutines, logs and PlayerPrefs cache.</summary>
         public static void Reset()
         {
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); later.Clear();
             OnFrame = null; SceneBuilder = null; ExceptionCount = 0; Log.Clear(); QuitRequested = false;
             pendingScene = null; LoadedScene = ""; deferDepth = 0;
             Time.Reset(); Input.Clear(); PlayerPrefs.Reload(); Resources.Clear(); GUI.Labels.Clear();
@@ -296,6 +300,7 @@ namespace UnityEngine
                 Advance(co);
             }
 
+            foreach (var l in later.Where(l => l.Key <= Time.timeAsDouble).ToArray()) { later.Remove(l); Run(l.Value); }
             if (OnFrame != null) foreach (Action a in OnFrame.GetInvocationList()) Run(a);
             foreach (var b in snapshot) if (b.started && Live(b) && b is MonoBehaviour mb) Call(mb, "LateUpdate");
 
@@ -314,7 +319,7 @@ namespace UnityEngine
             double now = Time.timeAsDouble;
             if (tweensRunning != null && tweensRunning()) return true;
             if (invokes.Any(i => i.repeat <= 0 && i.at <= now + horizon)) return true;
-            if (destroyQueue.Count > 0) return true;
+            if (destroyQueue.Count > 0 || later.Count > 0) return true;
             return coroutines.Any(c => !c.done && c.waitFor == null && (c.waitUntil < 0 ? false : c.waitUntil <= now + horizon));
         }
     }

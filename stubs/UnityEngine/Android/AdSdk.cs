@@ -1,6 +1,7 @@
 // Stand-ins for the Java classes of the ad SDK (com.utility.*) and java.util.ArrayList that
 // ConfigUtilityClient reaches through the bridge: ads load at once and report to their listener;
-// showing one reports onShow, then (a rewarded video) onFinishWithReward, then onDismiss.
+// showing one reports onShow, and a second later (as the ad plays) onFinishWithReward for a
+// rewarded video, then onDismiss.
 using System.Collections.Generic;
 
 namespace UnityEngine.AndroidStandIns
@@ -57,6 +58,8 @@ namespace UnityEngine.AndroidStandIns
         static bool rewardLoaded;
         public static int preferedBannerSize;
         public static int shownInterstitials, shownRewards;
+        /// <summary>How long a shown ad plays (simulated seconds) before it reports back, as on a device.</summary>
+        const float AdSeconds = 1f;
 
         internal static void Reset() { interstitials.Clear(); rewardListener = null; rewardLoaded = false; shownInterstitials = shownRewards = 0; }
         public static void setPreferedBannerSize(int size) { preferedBannerSize = size; }
@@ -82,7 +85,7 @@ namespace UnityEngine.AndroidStandIns
             shownInterstitials++;
             Debug.Log("Ad SDK stand-in: interstitial shown");
             Listener.Tell(ad.listener, "onShow", ad, "standin", placement);
-            Listener.Tell(ad.listener, "onDismiss", ad);
+            Engine.Later(AdSeconds, () => Listener.Tell(ad.listener, "onDismiss", ad));
             return true;
         }
 
@@ -100,9 +103,9 @@ namespace UnityEngine.AndroidStandIns
             shownRewards++;
             Debug.Log("Ad SDK stand-in: rewarded video shown");
             var ad = new object();
-            Listener.Tell(rewardListener, "onShow", ad, "standin", "reward");
-            Listener.Tell(rewardListener, "onFinishWithReward", ad);
-            Listener.Tell(rewardListener, "onDismiss", ad);
+            var listener = rewardListener;
+            Listener.Tell(listener, "onShow", ad, "standin", "reward");
+            Engine.Later(AdSeconds, () => { Listener.Tell(listener, "onFinishWithReward", ad); Listener.Tell(listener, "onDismiss", ad); });
             return true;
         }
     }

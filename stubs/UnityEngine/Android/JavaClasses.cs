@@ -74,6 +74,39 @@ namespace UnityEngine.AndroidStandIns
         }
         public string getPackageName() { return Application.identifier; }
         public void runOnUiThread(AndroidJavaRunnable runnable) { runnable(); }
+        /// <summary>Logs the started intent, as the device would open the app that takes it.</summary>
+        public void startActivity(Intent intent) { Debug.Log("startActivity " + intent); }
+    }
+
+    [JavaClass("android.content.Intent")]
+    public class Intent
+    {
+        public const string ACTION_SEND = "android.intent.action.SEND";
+        public const string ACTION_VIEW = "android.intent.action.VIEW";
+        public const string EXTRA_EMAIL = "android.intent.extra.EMAIL";
+        public const string EXTRA_TITLE = "android.intent.extra.TITLE";
+        public const string EXTRA_SUBJECT = "android.intent.extra.SUBJECT";
+        public const string EXTRA_TEXT = "android.intent.extra.TEXT";
+        public const int FLAG_GRANT_READ_URI_PERMISSION = 1;
+        public const int FLAG_ACTIVITY_NEW_TASK = 0x10000000;
+        public string action, type, data;
+        public int flags;
+        public readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+        public Intent() { }
+        public Intent(string action) { this.action = action; }
+        public Intent setAction(string a) { action = a; return this; }
+        public Intent setType(string t) { type = t; return this; }
+        public Intent setData(object uri) { data = uri == null ? null : uri.ToString(); return this; }
+        public Intent putExtra(string name, object value) { extras[name] = value; return this; }
+        public Intent addFlags(int f) { flags |= f; return this; }
+        public override string ToString()
+        {
+            var parts = new List<string> { "action=" + action };
+            if (type != null) parts.Add("type=" + type);
+            if (data != null) parts.Add("data=" + data);
+            foreach (var kv in extras) parts.Add(kv.Key.Substring(kv.Key.LastIndexOf('.') + 1) + "=" + (kv.Value is string[] a ? string.Join(",", a) : kv.Value));
+            return "Intent(" + string.Join(", ", parts) + ")";
+        }
     }
 
     [JavaClass("com.unity3d.player.UnityPlayer")]
