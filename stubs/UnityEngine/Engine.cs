@@ -45,6 +45,7 @@ namespace UnityEngine
         /// <summary>Clears the whole world: objects, clock, invokes, coroutines, logs and PlayerPrefs cache.</summary>
         public static void Reset()
         {
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); later.Clear();
             OnFrame = null; SceneBuilder = null; ExceptionCount = 0; Log.Clear(); QuitRequested = false;
             pendingScene = null; LoadedScene = ""; deferDepth = 0;
