@@ -128,6 +128,7 @@ public class AdManager : SingleInstance<AdManager>
     public void Full_HandleOnAdClosed(object sender, EventArgs args)
     {
         MonoBehaviour.print("HandleFullAdClosed event received");
+        SingleInstance<GUIEventHandler>.Instance.InterstitialCompleted();
     }
 
     public void Full_HandleOnAdLeavingApplication(object sender, EventArgs args)

@@ -103,6 +103,7 @@ public class GameInfoHolder : SingleInstance<GameInfoHolder> {
 
 	public void GoToChapterSelectAction()
 	{
+		SingleInstance<GUIEventHandler>.Instance.FinishSeriesAtChapterSelectPage();
 	}
 	
 	

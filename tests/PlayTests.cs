@@ -61,7 +61,7 @@ public class PlayTests : World
     [Fact]
     public void ShuffleMovesTheTrayLettersToAnotherOrder()
     {
-        PlayLevels(3);
+        PlayLevels(2);
         Do("tap Next");
         var before = TrayPositions();
         Do("tap Shuffle");
