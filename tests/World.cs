@@ -13,6 +13,7 @@ public abstract class World : IDisposable
         Environment.SetEnvironmentVariable("STANDIN_DATA_PATH", DataPath);
         Environment.SetEnvironmentVariable("STANDIN_HOSTS", null);
         Environment.SetEnvironmentVariable("STANDIN_LANGUAGE", null);
+        Environment.SetEnvironmentVariable("STANDIN_LOCALE", null);
     }
 
     /// <summary>No test may end with an exception logged by a script.</summary>
