@@ -43,7 +43,9 @@ public class GuideTests : World
         Do("tap GotIt");
         Assert.Null(Scenes.Main.MenuButtons[6].GetComponent<Canvas>());
         foreach (var w in LevelWords[2]) Do("swipe " + w);
-        Do("tap GotIt", "tap Next", "swipe OPT");
+        Do("tap GotIt");
+        Next();
+        Do("swipe OPT");
         Assert.DoesNotContain("BonusWordFirstFoundGuide", Guides);
         Assert.Equal("1", Scenes.Main.BonusCount.text);
     }

@@ -57,8 +57,15 @@ public abstract class World : IDisposable
         for (int level = 1; level <= n; level++)
         {
             foreach (var word in LevelWords[level - 1]) Do("swipe " + word);
-            if (level < n) Do("tap Next");
+            if (level < n) Next();
         }
+    }
+
+    /// <summary>Taps Next and closes any popup that opens on the next level (the rate popup, the offer).</summary>
+    protected static void Next()
+    {
+        Do("tap Next", "wait 1");
+        while (UIViewController.Instance.currentPresendingViewObjectStack.Count > 0) Do("back");
     }
 
     protected static SceneType Screen { get { return ApplicationSceneManager.Instance.PresentingSceneFSM.type; } }

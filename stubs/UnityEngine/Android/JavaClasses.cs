@@ -73,6 +73,7 @@ namespace UnityEngine.AndroidStandIns
             }
         }
         public string getPackageName() { return Application.identifier; }
+        public PackageManager getPackageManager() { return new PackageManager(); }
         public void runOnUiThread(AndroidJavaRunnable runnable) { runnable(); }
         /// <summary>Logs the started intent, as the device would open the app that takes it.</summary>
         public void startActivity(Intent intent) { Debug.Log("startActivity " + intent); }
@@ -107,6 +108,27 @@ namespace UnityEngine.AndroidStandIns
             foreach (var kv in extras) parts.Add(kv.Key.Substring(kv.Key.LastIndexOf('.') + 1) + "=" + (kv.Value is string[] a ? string.Join(",", a) : kv.Value));
             return "Intent(" + string.Join(", ", parts) + ")";
         }
+    }
+
+    [JavaClass("android.content.pm.PackageManager")]
+    public class PackageManager
+    {
+        /// <summary>The apps on the stand-in device: the Play Store.</summary>
+        static readonly string[] installed = { "com.android.vending" };
+        public object getPackageInfo(string package, int flags)
+        {
+            if (Array.IndexOf(installed, package) < 0) throw new AndroidJavaException("android.content.pm.PackageManager$NameNotFoundException: " + package);
+            return package;
+        }
+    }
+
+    [JavaClass("android.net.Uri")]
+    public class Uri
+    {
+        readonly string value;
+        Uri(string value) { this.value = value; }
+        public static Uri parse(string s) { return new Uri(s); }
+        public override string ToString() { return value; }
     }
 
     [JavaClass("com.unity3d.player.UnityPlayer")]
