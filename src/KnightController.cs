@@ -1,28 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// The knight fighter: loses health when a sword hits it while it is alive.
+/// The knight of the sword game.
 /// </summary>
-public class KnightController : MonoBehaviour
+public class KnightController : FighterController
 {
-	public float health = 100;
-	public bool isBeingAttacked;
-
-	public bool GetIsAllive()
-	{
-		return health > 0;
-	}
-
-	public void BeAttack(float damage)
-	{
-		if (isBeingAttacked)
-			return;
-		isBeingAttacked = true;
-		health = Mathf.Max(0, health - damage);
-	}
-
-	public void ExitAttack()
-	{
-		isBeingAttacked = false;
-	}
 }

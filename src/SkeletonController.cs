@@ -1,28 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// The skeleton fighter: loses health when a sword hits it while it is alive.
+/// The skeleton of the sword game.
 /// </summary>
-public class SkeletonController : MonoBehaviour
+public class SkeletonController : FighterController
 {
-	public float health = 100;
-	public bool isBeingAttacked;
-
-	public bool GetIsAllive()
-	{
-		return health > 0;
-	}
-
-	public void BeAttack(float damage)
-	{
-		if (isBeingAttacked)
-			return;
-		isBeingAttacked = true;
-		health = Mathf.Max(0, health - damage);
-	}
-
-	public void ExitAttack()
-	{
-		isBeingAttacked = false;
-	}
 }
