@@ -32,11 +32,9 @@ namespace DG.Tweening
         public static Tweener DOMove(this Transform t, Vector3 end, float duration, bool snapping = false) { return Tweens.Make(t, () => t.position, v => t.position = (Vector3)v, end, duration); }
         public static Tweener DOMoveX(this Transform t, float end, float duration, bool snapping = false) { return Tweens.Make(t, () => t.position.x, v => { var p = t.position; p.x = (float)v; t.position = p; }, end, duration); }
         public static Tweener DOMoveY(this Transform t, float end, float duration, bool snapping = false) { return Tweens.Make(t, () => t.position.y, v => { var p = t.position; p.y = (float)v; t.position = p; }, end, duration); }
-        public static Tweener DOLocalMove(this Transform t, Vector3 end, float duration, bool snapping = false) { return Tweens.Make(t, () => t.localPosition, v => t.localPosition = (Vector3)v, end, duration); }
         public static Tweener DOScale(this Transform t, Vector3 end, float duration) { return Tweens.Make(t, () => t.localScale, v => t.localScale = (Vector3)v, end, duration); }
         public static Tweener DOScale(this Transform t, float end, float duration) { return t.DOScale(new Vector3(end, end, end), duration); }
         public static Tweener DOScaleY(this Transform t, float end, float duration) { return Tweens.Make(t, () => t.localScale.y, v => { var s = t.localScale; s.y = (float)v; t.localScale = s; }, end, duration); }
-        public static Tweener DOScaleX(this Transform t, float end, float duration) { return Tweens.Make(t, () => t.localScale.x, v => { var s = t.localScale; s.x = (float)v; t.localScale = s; }, end, duration); }
         /// <summary>Tweens the Euler angles; Fast takes the short way round, the other modes the literal angles.</summary>
         public static Tweener DORotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast)
         {
@@ -53,10 +51,6 @@ namespace DG.Tweening
             else if (mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd) tw.relative = true;
             return tw;
         }
-        public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            return Tweens.Make(t, () => t.localEulerAngles, v => t.localEulerAngles = (Vector3)v, end, duration);
-        }
         public static int DOKill(this Component c, bool complete = false) { return DOTween.Kill(c, complete); }
     }
 
@@ -66,11 +60,8 @@ namespace DG.Tweening
         public static Tweener DOAnchorPos(this RectTransform t, Vector2 end, float duration, bool snapping = false) { return Tweens.Make(t, () => t.anchoredPosition, v => t.anchoredPosition = (Vector2)v, end, duration); }
         public static Tweener DOAnchorPosX(this RectTransform t, float end, float duration, bool snapping = false) { return Tweens.Make(t, () => t.anchoredPosition.x, v => t.anchoredPosition = new Vector2((float)v, t.anchoredPosition.y), end, duration); }
         public static Tweener DOAnchorPosY(this RectTransform t, float end, float duration, bool snapping = false) { return Tweens.Make(t, () => t.anchoredPosition.y, v => t.anchoredPosition = new Vector2(t.anchoredPosition.x, (float)v), end, duration); }
-        public static Tweener DOSizeDelta(this RectTransform t, Vector2 end, float duration, bool snapping = false) { return Tweens.Make(t, () => t.sizeDelta, v => t.sizeDelta = (Vector2)v, end, duration); }
         public static Tweener DOFade(this CanvasGroup g, float end, float duration) { return Tweens.Make(g, () => g.alpha, v => g.alpha = (float)v, end, duration); }
         public static Tweener DOFade(this Graphic g, float end, float duration) { return Tweens.Fade(g, () => g.color, c => g.color = c, end, duration); }
-        public static Tweener DOFade(this SpriteRenderer g, float end, float duration) { return Tweens.Fade(g, () => g.color, c => g.color = c, end, duration); }
-        public static Tweener DOColor(this Graphic g, Color end, float duration) { return Tweens.Make(g, () => g.color, v => g.color = (Color)v, end, duration); }
         public static Tweener DOFillAmount(this Image i, float end, float duration) { return Tweens.Make(i, () => i.fillAmount, v => i.fillAmount = Mathf.Clamp01((float)v), end, duration); }
     }
 

@@ -209,7 +209,6 @@ namespace UnityEngine
                 if (cur is IEnumerator nested) { co.stack.Push(nested); continue; }
                 if (cur is Coroutine other) { if (!other.done) co.waitFor = other; return; }
                 if (cur is WaitForSeconds w) { co.waitUntil = Time.timeAsDouble + w.seconds; return; }
-                if (cur is WaitForSecondsRealtime wr) { co.waitUntil = Time.timeAsDouble + wr.waitTime; return; }
                 return;
             }
         }
@@ -337,31 +336,11 @@ namespace UnityEngine
         internal int lastFrame;
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting { get { return false; } }
-    }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
         public object Current { get { return null; } }
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 }

@@ -7,7 +7,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public class AudioClip : Object { public float length = 1f; }
-    public sealed class AudioListener : Behaviour { public static float volume = 1f; public static bool pause; }
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -52,16 +51,11 @@ namespace UnityEngine
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
     }
-    public class Animation : Behaviour { public bool Play() { return true; } public bool Play(string n) { return true; } public bool isPlaying; }
 
     public class Collider : Component { public bool enabled = true; public bool isTrigger; }
     public class BoxCollider : Collider { public Vector3 size = Vector3.one, center; }
     public class Collider2D : Behaviour { public bool isTrigger; }
     public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one, offset; }
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
-    public class Rigidbody2D : Component { public Vector2 velocity; public float gravityScale = 1; public bool isKinematic; public void AddForce(Vector2 f) { velocity += f; } }
-    public class Rigidbody : Component { public Vector3 velocity; public bool isKinematic; public bool useGravity = true; public void AddForce(Vector3 f) { velocity += f; } }
-    public struct Collision2D { public GameObject gameObject; public Collider2D collider; }
 
     public sealed class LineRenderer : Renderer
     {
@@ -143,7 +137,6 @@ namespace UnityEngine
         public FontStyle fontStyle;
     }
     public class GUIStyleState { public Color textColor = Color.black; }
-    public class GUIContent { public string text; public GUIContent(string text) { this.text = text; } }
     /// <summary>IMGUI: a label drawn this frame is kept, so the host and tests can read it.</summary>
     public static class GUI
     {

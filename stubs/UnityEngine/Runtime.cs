@@ -63,14 +63,9 @@ namespace UnityEngine
         public static int height = 1920;
         public static float dpi = 420f;
         public static bool fullScreen = true;
-        public static int sleepTimeout;
-        public static ScreenOrientation orientation = ScreenOrientation.Portrait;
     }
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage
     {
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
@@ -84,13 +79,8 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
         public static string version = "1.0";
         public static string identifier = "com.example.wordgame";
-        public static string productName = "Word Game";
-        public static int targetFrameRate = 60;
-        public static bool runInBackground;
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         /// <summary>The folder for saved data: STANDIN_DATA_PATH, else a folder under the user's local data.</summary>
         public static string persistentDataPath
         {
@@ -103,7 +93,6 @@ namespace UnityEngine
             }
         }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/'); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
         /// <summary>STANDIN_LANGUAGE names a SystemLanguage (English when unset).</summary>
         public static SystemLanguage systemLanguage
         {
@@ -115,10 +104,7 @@ namespace UnityEngine
         }
         public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-        public static event Action<string, string, LogType> logMessageReceived;
-        internal static void RaiseLog(string msg, LogType type) { logMessageReceived?.Invoke(msg, "", type); }
     }
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -223,8 +209,6 @@ namespace UnityEngine
             if (result != null) cache[key] = result;
             return result;
         }
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-        public static void UnloadUnusedAssets() { }
     }
 
     public static class SystemInfo

@@ -7,7 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -57,9 +56,6 @@ namespace UnityEngine
             _parent.children.Insert(Math.Max(0, Math.Min(index, _parent.children.Count)), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == (object)p) return true; return false; }
 
         public Transform Find(string path)
         {
@@ -71,7 +67,6 @@ namespace UnityEngine
             }
             return cur;
         }
-        public Transform FindChild(string path) { return Find(path); }
 
         public Vector3 lossyScale
         {
@@ -88,10 +83,6 @@ namespace UnityEngine
             set { localPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -100,14 +91,6 @@ namespace UnityEngine
             var v = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
-        public void Translate(Vector3 t, Space space) { position += space == Space.Self ? rotation * t : t; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void LookAt(Transform target) { }
     }
 
     public sealed class RectTransform : Transform
@@ -130,7 +113,6 @@ namespace UnityEngine
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
-        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 
         /// <summary>The size: sizeDelta plus the stretch of the anchors over the parent's rect.</summary>
         public Vector2 size
@@ -159,24 +141,6 @@ namespace UnityEngine
             Vector2 ps = p == null ? new Vector2(Screen.width, Screen.height) : p.size;
             if (axis == Axis.Horizontal) sizeDelta.x = s - (anchorMax.x - anchorMin.x) * ps.x;
             else sizeDelta.y = s - (anchorMax.y - anchorMin.y) * ps.y;
-        }
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float s)
-        {
-            SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, s);
-        }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
-        public void GetLocalCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);
-            corners[2] = new Vector3(r.xMax, r.yMax); corners[3] = new Vector3(r.xMax, r.yMin);
         }
     }
 }

@@ -8,22 +8,8 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public class Sprite : Object
-    {
-        public Rect rect = new Rect(0, 0, 100, 100);
-        public Texture2D texture;
-        public Vector2 pivot;
-        public Bounds bounds;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, pivot = pivot }; }
-    }
-    public struct Bounds { public Vector3 center, size, extents; }
-    public class Texture : Object { public int width = 1, height = 1; }
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public void Apply() { }
-    }
+    /// <summary>Art: a blank placeholder.</summary>
+    public class Sprite : Object { public Rect rect = new Rect(0, 0, 100, 100); }
     public class Material : Object
     {
         public Color color = Color.white;
@@ -47,8 +33,6 @@ namespace UnityEngine
             return true;
         }
     }
-    public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
-    public class Font : Object { }
 
     public sealed class CanvasGroup : Behaviour
     {
@@ -77,7 +61,6 @@ namespace UnityEngine
         public int sortingOrder;
         public string sortingLayerName = "Default";
     }
-    public sealed class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; public bool flipX, flipY; }
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
@@ -87,7 +70,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
         public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
     }
-    public struct Vector2Int { public int x, y; public Vector2Int(int x, int y) { this.x = x; this.y = y; } }
 
     public static class RectTransformUtility
     {
@@ -175,9 +157,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem system) { }
     }
     public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -240,7 +219,6 @@ namespace UnityEngine.UI
         [SerializeField] private string m_Text = "";
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public int fontSize = 14;
-        public Font font;
         public TextAnchor alignment;
         public FontStyle fontStyle;
         public bool resizeTextForBestFit;
@@ -267,7 +245,6 @@ namespace UnityEngine.UI
         public int fillOrigin;
         public bool preserveAspect;
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
@@ -281,25 +258,8 @@ namespace UnityEngine.UI
         /// <summary>Host side: a tap, as Unity's pointer click gives it (ignored when not interactable).</summary>
         public void Click() { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
     }
-    public class Toggle : Selectable
-    {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        public bool isOn;
-        public ToggleEvent onValueChanged = new ToggleEvent();
-    }
-    public class Slider : Selectable { public float value, minValue, maxValue = 1; }
     public class GraphicRaycaster : UIBehaviour { }
-    public class Mask : UIBehaviour { public bool showMaskGraphic = true; }
-    public class RectMask2D : UIBehaviour { }
-    public class Outline : UIBehaviour { public Color effectColor; }
-    public class Shadow : UIBehaviour { public Color effectColor; }
-    public class CanvasScaler : UIBehaviour { public Vector2 referenceResolution; public float matchWidthOrHeight; }
-    public class LayoutElement : UIBehaviour { public float preferredWidth, preferredHeight, minWidth, minHeight; }
-    public class ContentSizeFitter : UIBehaviour { }
     public abstract class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset(); public TextAnchor childAlignment; }
-    public class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing; public bool childControlWidth, childControlHeight, childForceExpandWidth, childForceExpandHeight; }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class GridLayoutGroup : LayoutGroup
     {
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
