@@ -132,4 +132,23 @@ public class ServiceTests : World
         Do("pause");
         Assert.Empty(NotificationManager.Scheduled);
     }
+
+    [Fact]
+    public void InterstitialsWaitOutTheTimeRestrictionAndRemindersSkipTheLastFiveLevels()
+    {
+        Launch();
+        GameData.TrySetLastPlayingLevelOrder(30);
+        Assert.True(AdController.Instance.ShouldShowInterstitalAD);
+        PlayerPrefs.SetString("last_Show_Interstital_Time_Key", System.DateTime.Now.AddSeconds(-10).ToBinary().ToString());
+        Assert.False(AdController.Instance.ShouldShowInterstitalAD);
+        PlayerPrefs.SetString("last_Show_Interstital_Time_Key", System.DateTime.Now.AddSeconds(-100).ToBinary().ToString());
+        Assert.True(AdController.Instance.ShouldShowInterstitalAD);
+
+        GameData.TrySetLastPlayingLevelOrder(LevelData.Instance.allLevelsData.Count - 5);
+        AccessAndroidNotification.Instance.SendNotice();
+        Assert.Empty(NotificationManager.Scheduled);
+        GameData.TrySetLastPlayingLevelOrder(LevelData.Instance.allLevelsData.Count - 6);
+        AccessAndroidNotification.Instance.SendNotice();
+        Assert.Single(NotificationManager.Scheduled);
+    }
 }
