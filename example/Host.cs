@@ -38,7 +38,7 @@ public static class Host
         var types = typeof(GameConfig).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition).ToList();
         types.AddRange(types.Where(t => t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(SingleInstance<>)).Select(t => t.BaseType).ToList());
         var fields = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            .Where(f => !f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<") ).ToList();
+            .Where(f => !f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<")).ToList();
         if (initialStatics == null)
         {
             initialStatics = new Dictionary<FieldInfo, object>();

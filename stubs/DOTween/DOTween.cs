@@ -47,20 +47,12 @@ namespace DG.Tweening
         internal static void EnsureHooked() { if (!Engine.HasFrameHook(Update)) { active.Clear(); Engine.OnFrame += Update; } }
         /// <summary>Host side: whether a tween that ends (no endless loop) is still running.</summary>
         public static bool AnyFiniteTweenRunning() { return active.Any(t => !t.killed && !t.completed && t.owner == null && t.loops >= 0); }
-        public static int TotalPlayingTweens() { return active.Count(t => !t.killed && t.owner == null); }
         public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null) { EnsureHooked(); return null; }
         public static Sequence Sequence() { EnsureHooked(); var s = new Sequence(); Add(s); return s; }
         public static Tweener To<T>(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration)
         {
             return Tweens.Make(null, () => getter(), v => setter((T)v), endValue, duration);
         }
-        public static int Kill(object target, bool complete = false)
-        {
-            int n = 0;
-            foreach (var t in active.ToArray()) if (!t.killed && t.target == target) { t.Kill(complete); n++; }
-            return n;
-        }
-        public static void KillAll(bool complete = false) { foreach (var t in active.ToArray()) t.Kill(complete); }
     }
 
     public abstract class Tween
@@ -69,13 +61,12 @@ namespace DG.Tweening
         internal Sequence owner;
         internal bool killed, started, completed, ignoreTimeScale, relative, isFrom, isPaused;
         internal float delay, duration, elapsed, delayElapsed;
-        internal int loops = 1, completedLoops;
+        internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = DOTween.defaultEaseType;
         internal AnimationCurve curve;
-        internal TweenCallback onComplete, onKill, onStart, onUpdate, onStepComplete;
+        internal TweenCallback onComplete, onKill;
         public bool autoKill = true;
-        public object id;
 
         internal float FullDuration { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
         internal bool TargetGone { get { return target is UnityEngine.Object o && !o; } }
@@ -96,10 +87,9 @@ namespace DG.Tweening
             if (killed || isPaused || completed) return;
             if (TargetGone) { Kill(false); return; }
             if (delayElapsed < delay) { delayElapsed += dt; if (delayElapsed < delay) return; dt = delayElapsed - delay; }
-            if (!started) { started = true; Startup(); onStart?.Invoke(); }
+            if (!started) { started = true; Startup(); }
             elapsed += dt;
             Goto(elapsed);
-            onUpdate?.Invoke();
             if (loops >= 0 && elapsed >= FullDuration) Finish();
         }
 
@@ -111,7 +101,6 @@ namespace DG.Tweening
             int loop = (int)Math.Floor(time / duration);
             float local = time - loop * duration;
             if (loops >= 0 && loop >= loops) { loop = loops - 1; local = duration; }
-            while (completedLoops < loop) { completedLoops++; onStepComplete?.Invoke(); }
             float t = local / duration;
             if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1 - t;
             Apply(Eased(Mathf.Clamp01(t)), loop);
@@ -136,13 +125,9 @@ namespace DG.Tweening
         }
         public void Kill() { Kill(false); }
         public float Duration(bool includeLoops = true) { return includeLoops ? (loops < 0 ? float.PositiveInfinity : duration * loops) : duration; }
-        public bool IsActive() { return !killed; }
-        public bool IsPlaying() { return !killed && !completed && !isPaused; }
-        public bool IsComplete() { return completed; }
         public void Complete() { if (!killed) Finish(); }
         public void Pause() { isPaused = true; }
         public void Play() { isPaused = false; }
-        public float Elapsed() { return elapsed; }
     }
 
     /// <summary>A tween of one value from its start (read when the tween starts) to its end.</summary>
@@ -150,11 +135,10 @@ namespace DG.Tweening
     {
         internal Func<object> getter;
         internal Action<object> setter;
-        internal object startValue, endValue, change;
+        internal object startValue, endValue;
         internal Func<object, object, float, object> lerp;
         internal Func<object, object, object> add;
         internal Func<object, object, object> sub;
-        internal Func<object, object, float, object> rotLerp;
 
         internal override void Startup()
         {
@@ -218,19 +202,8 @@ namespace DG.Tweening
             Grow(at + t.delay + t.FullDuration);
             return this;
         }
-        public Sequence Prepend(Tween t)
-        {
-            Adopt(t);
-            float d = t.delay + t.FullDuration;
-            foreach (var i in items) i.at += d;
-            items.Insert(0, new Item { at = 0, tween = t });
-            duration += d; lastAppendAt = 0;
-            return this;
-        }
         public Sequence AppendInterval(float interval) { duration += interval; return this; }
-        public Sequence PrependInterval(float interval) { foreach (var i in items) i.at += interval; duration += interval; return this; }
         public Sequence AppendCallback(TweenCallback callback) { items.Add(new Item { at = duration, callback = callback }); return this; }
-        public Sequence InsertCallback(float at, TweenCallback callback) { items.Add(new Item { at = at, callback = callback }); Grow(at); return this; }
 
         internal override void Apply(float t, int loop)
         {
@@ -249,7 +222,7 @@ namespace DG.Tweening
                 if (tw.killed) continue;
                 float local = time - item.at - tw.delay;
                 if (local < 0 && !tw.started) continue;
-                if (!tw.started) { tw.started = true; tw.Startup(); tw.onStart?.Invoke(); }
+                if (!tw.started) { tw.started = true; tw.Startup(); }
                 float full = tw.FullDuration;
                 float clamped = Math.Max(0, Math.Min(local, full));
                 tw.Goto(clamped);

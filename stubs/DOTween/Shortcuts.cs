@@ -40,7 +40,6 @@ namespace DG.Tweening
         {
             Vector3 target = end;
             var tw = Tweens.Make(t, () => t.eulerAngles, v => t.eulerAngles = (Vector3)v, end, duration);
-            var baseStartup = tw.getter;
             if (mode == RotateMode.Fast)
                 tw.getter = () =>
                 {
@@ -51,7 +50,6 @@ namespace DG.Tweening
             else if (mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd) tw.relative = true;
             return tw;
         }
-        public static int DOKill(this Component c, bool complete = false) { return DOTween.Kill(c, complete); }
     }
 
     /// <summary>The UI shortcuts (DOTween's uGUI module).</summary>
@@ -76,14 +74,8 @@ namespace DG.Tweening
         public static T SetRelative<T>(this T t, bool isRelative) where T : Tween { if (!(t is Tweener tw && tw.isFrom)) t.relative = isRelative; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.ignoreTimeScale = isIndependentUpdate; return t; }
         public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate = false) where T : Tween { t.ignoreTimeScale = isIndependentUpdate; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { t.autoKill = autoKill; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static Tweener From(this Tweener t) { return From(t, false); }
         public static Tweener From(this Tweener t, bool isRelative) { t.MakeFrom(isRelative || t.relative); return t; }
     }

@@ -90,10 +90,10 @@ namespace UnityEngine
         {
             for (var t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (Serialized(f)) f.SetValue(dst, Remap(f.GetValue(src), map, f.FieldType));
+                    if (Serialized(f)) f.SetValue(dst, Remap(f.GetValue(src), map));
         }
 
-        static object Remap(object value, Dictionary<object, object> map, Type type)
+        static object Remap(object value, Dictionary<object, object> map)
         {
             if (value == null) return null;
             if (value is Object o) return map.TryGetValue(o, out var m) ? m : o;
@@ -101,21 +101,21 @@ namespace UnityEngine
             if (value is Array arr)
             {
                 var copy = Array.CreateInstance(arr.GetType().GetElementType(), arr.Length);
-                for (int i = 0; i < arr.Length; i++) copy.SetValue(Remap(arr.GetValue(i), map, null), i);
+                for (int i = 0; i < arr.Length; i++) copy.SetValue(Remap(arr.GetValue(i), map), i);
                 return copy;
             }
             var vt = value.GetType();
             if (vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var list = (IList)Activator.CreateInstance(vt);
-                foreach (var item in (IList)value) list.Add(Remap(item, map, null));
+                foreach (var item in (IList)value) list.Add(Remap(item, map));
                 return list;
             }
             if (vt.IsClass && vt != typeof(string) && vt.IsDefined(typeof(SerializableAttribute)) && !typeof(Delegate).IsAssignableFrom(vt))
             {
                 var copy = Activator.CreateInstance(vt, true);
                 foreach (var f in vt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (Serialized(f)) f.SetValue(copy, Remap(f.GetValue(value), map, f.FieldType));
+                    if (Serialized(f)) f.SetValue(copy, Remap(f.GetValue(value), map));
                 return copy;
             }
             return value;

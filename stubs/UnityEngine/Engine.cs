@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -176,7 +175,6 @@ namespace UnityEngine
             invokes.Add(new InvokeEntry { target = target, method = method, at = Time.timeAsDouble + Math.Max(0f, delay), repeat = repeat });
         }
         internal static void CancelInvoke(MonoBehaviour target, string method) { invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour target, string method) { return invokes.Any(i => i.target == (object)target && (method == null || i.method == method)); }
 
         // ---- coroutines
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -267,7 +265,6 @@ namespace UnityEngine
                 foreach (var go in AllObjects()) foreach (var c in go.components) if (!(c is Transform)) Cloner.FillDefaults(c);
             }
             finally { EndDeferred(); }
-            SceneManager.RaiseLoaded(name);
         }
 
         static bool Live(Behaviour b) { return !b.destroyed && b.enabled && b.awoken && b.gameObject != null && b.gameObject.activeInHierarchy; }
@@ -320,7 +317,7 @@ namespace UnityEngine
             if (tweensRunning != null && tweensRunning()) return true;
             if (invokes.Any(i => i.repeat <= 0 && i.at <= now + horizon)) return true;
             if (destroyQueue.Count > 0 || later.Count > 0) return true;
-            return coroutines.Any(c => !c.done && c.waitFor == null && (c.waitUntil < 0 ? false : c.waitUntil <= now + horizon));
+            return coroutines.Any(c => !c.done && c.waitFor == null && c.waitUntil >= 0 && c.waitUntil <= now + horizon);
         }
     }
 

@@ -22,12 +22,6 @@ namespace UnityEngine
         }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
-        /// <summary>Counts the one-shot effects played, so a run can tell sound from silence.</summary>
-        public int oneShotCount;
-        public void PlayOneShot(AudioClip c) { if (!mute && volume > 0) oneShotCount++; }
-        public void PlayOneShot(AudioClip c, float volumeScale) { if (!mute && volume > 0 && volumeScale > 0) oneShotCount++; }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
     }
 
     public struct AnimatorStateInfo
@@ -46,9 +40,6 @@ namespace UnityEngine
         public void Play(string state) { currentState = state; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && (bool)v; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
     }
 
@@ -66,13 +57,7 @@ namespace UnityEngine
         public int sortingLayerID;
         public int positionCount { get { return points.Length; } set { Array.Resize(ref points, Math.Max(0, value)); } }
         public int numPositions { get { return positionCount; } set { positionCount = value; } }
-        public void SetVertexCount(int count) { positionCount = count; }
         public void SetPosition(int index, Vector3 p) { points[index] = p; }
-        public Vector3 GetPosition(int index) { return points[index]; }
-        public void SetPositions(Vector3[] ps) { points = (Vector3[])ps.Clone(); }
-        public int GetPositions(Vector3[] ps) { Array.Copy(points, ps, Math.Min(ps.Length, points.Length)); return points.Length; }
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 
     [Serializable]
@@ -94,7 +79,6 @@ namespace UnityEngine
             float s = (v1 - v0) / (t1 - t0);
             return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
         }
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
         public float Evaluate(float t)
         {
             if (keys.Length == 0) return 0;
@@ -118,15 +102,12 @@ namespace UnityEngine
         public readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         public T LoadAsset<T>(string name) where T : Object { return assets.TryGetValue(name, out var o) ? o as T : null; }
         public Object LoadAsset(string name) { return LoadAsset<Object>(name); }
-        public static AssetBundle LoadFromFile(string path) { return null; }
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
     public struct LayerMask
     {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
         public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
     }
 
     public class GUIStyle

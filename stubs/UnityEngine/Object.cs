@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -27,7 +26,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && this == null); }
         public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
-        public int GetInstanceID() { return RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -110,7 +108,6 @@ namespace UnityEngine
             }
         }
         public bool isStatic;
-        public Scene scene { get { return SceneManager.GetActiveScene(); } }
 
         public void SetActive(bool value)
         {
@@ -184,7 +181,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -192,12 +188,6 @@ namespace UnityEngine
             foreach (var c in components.ToArray()) if (c is MonoBehaviour mb) Engine.CallMessage(mb, methodName, value == null ? null : new[] { value });
         }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
-        public void BroadcastMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value);
-            foreach (var child in transform.children.ToArray()) child.gameObject.BroadcastMessage(methodName, value);
-        }
 
         public static GameObject Find(string name)
         {
@@ -215,7 +205,6 @@ namespace UnityEngine
         }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { return Engine.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
     }
 
     public class Component : Object
@@ -235,10 +224,8 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return _gameObject.CompareTag(t); }
         public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
-        public void BroadcastMessage(string methodName) { _gameObject.BroadcastMessage(methodName); }
     }
 
     public class Behaviour : Component
@@ -267,8 +254,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }

@@ -45,7 +45,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int b) { return held[b]; }
         public static bool GetMouseButtonUp(int b) { return up[b]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
         public static bool anyKeyDown { get { return keysDown.Count > 0 || down.Any(x => x); } }
 
         /// <summary>Host side: the pointer goes down, is held or goes up in the next frame.</summary>
@@ -71,7 +70,7 @@ namespace UnityEngine
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
         Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic = 19, Indonesian, Italian, Japanese, Korean, Latvian,
         Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai,
-        Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hugarian = 18
+        Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
 
     public static class Application
@@ -116,15 +115,11 @@ namespace UnityEngine
         }
         public static void Log(object message) { Write("", message); }
         public static void Log(object message, Object context) { Write("", message); }
-        public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
         public static void LogWarning(object message) { Write("warning: ", message); }
         public static void LogWarning(object message, Object context) { Write("warning: ", message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write("warning: ", string.Format(format, args)); }
         public static void LogError(object message) { Write("error: ", message); }
         public static void LogError(object message, Object context) { Write("error: ", message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write("error: ", string.Format(format, args)); }
         public static void LogException(Exception e) { Engine.LogException(e); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
         public static void Assert(bool condition) { if (!condition) Write("assert: ", "Assertion failed"); }
     }
 
@@ -171,7 +166,6 @@ namespace UnityEngine
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
     }
 
@@ -222,20 +216,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-        public bool isLoaded { get { return true; } }
-        public int buildIndex;
-    }
-    public enum LoadSceneMode { Single, Additive }
     public static class SceneManager
     {
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
         /// <summary>Loads at the end of the frame: the host builds the scene, as Unity does.</summary>
         public static void LoadScene(string sceneName) { Debug.Log("LoadScene " + sceneName); Engine.RequestScene(sceneName); }
-        public static void LoadScene(int index) { LoadScene(index.ToString()); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.LoadedScene }; }
-        internal static void RaiseLoaded(string name) { sceneLoaded?.Invoke(new Scene { name = name }, LoadSceneMode.Single); }
     }
 }

@@ -48,14 +48,6 @@ namespace UnityEngine
         static float Div(float a, float b) { return b == 0 ? a : a / b; }
         internal void DetachFromParent() { if (_parent != null) _parent.children.Remove(this); _parent = null; }
 
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            _parent.children.Remove(this);
-            _parent.children.Insert(Math.Max(0, Math.Min(index, _parent.children.Count)), this);
-        }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public Transform Find(string path)
         {
@@ -127,7 +119,7 @@ namespace UnityEngine
         public Rect rect { get { var s = size; return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y); } }
         public Vector2 offsetMin
         {
-            get { var s = size; return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
+            get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
             set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
         }
         public Vector2 offsetMax

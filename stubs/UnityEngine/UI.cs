@@ -17,12 +17,10 @@ namespace UnityEngine
         public Material() { }
         public Material(Material m) { color = m.color; }
         public void SetColor(string property, Color value) { colors[property] = value; }
-        public Color GetColor(string property) { return colors.TryGetValue(property, out var c) ? c : Color.clear; }
     }
     public static class ColorUtility
     {
         public static string ToHtmlStringRGBA(Color c) { Color32 x = c; return x.r.ToString("X2") + x.g.ToString("X2") + x.b.ToString("X2") + x.a.ToString("X2"); }
-        public static string ToHtmlStringRGB(Color c) { return ToHtmlStringRGBA(c).Substring(0, 6); }
         public static bool TryParseHtmlString(string s, out Color color)
         {
             color = Color.white;
@@ -51,7 +49,6 @@ namespace UnityEngine
         public Camera worldCamera;
         public float scaleFactor = 1f;
         public bool pixelPerfect;
-        public static void ForceUpdateCanvases() { }
     }
     public abstract class Renderer : Component
     {
@@ -67,8 +64,6 @@ namespace UnityEngine
         public bool orthographic = true;
         public Color backgroundColor = Color.black;
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
     }
 
     public static class RectTransformUtility
@@ -79,7 +74,6 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z));
             return true;
         }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) { return RectangleContainsScreenPoint(rect, screenPoint, null); }
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
             Vector2 p; ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out p);
@@ -99,7 +93,6 @@ namespace UnityEngine.Events
     {
         internal readonly List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
         public void AddPersistentListener(Object target, string method) { persistent.Add(new KeyValuePair<Object, string>(target, method)); }
-        public int GetPersistentEventCount() { return persistent.Count; }
         public abstract void RemoveAllListeners();
         internal UnityEventBase CloneRemapped(Func<Object, Object> map)
         {
@@ -209,9 +202,6 @@ namespace UnityEngine.UI
         public Material material;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-        public void SetAllDirty() { }
-        public void SetNativeSize() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
     }
     public abstract class MaskableGraphic : Graphic { public bool maskable = true; }
     public class Text : MaskableGraphic
@@ -287,7 +277,6 @@ namespace UnityEngine.UI
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnEndDrag(PointerEventData eventData) { }
-        public void StopMovement() { velocity = Vector2.zero; }
     }
 }
 
