@@ -74,20 +74,13 @@ public static class Host
             case "tap": Tap(arg); break;
             case "swipe": Swipe(arg); break;
             case "back": Input.PressKey(KeyCode.Escape); break;
-            case "pause": Broadcast("OnApplicationPause", true); break;
-            case "resume": Broadcast("OnApplicationPause", false); break;
-            case "quit": Broadcast("OnApplicationQuit", null); Engine.QuitRequested = true; return false;
+            case "pause": Engine.Broadcast("OnApplicationPause", true); break;
+            case "resume": Engine.Broadcast("OnApplicationPause", false); break;
+            case "quit": Engine.Broadcast("OnApplicationQuit", null); Engine.QuitRequested = true; return false;
             default: Engine.AddLog("unknown command: " + line); return true;
         }
         Settle();
         return !Engine.QuitRequested;
-    }
-
-    static void Broadcast(string message, object arg)
-    {
-        foreach (var go in Engine.AllObjects())
-            foreach (var mb in go.GetComponents<MonoBehaviour>())
-                Engine.CallMessage(mb, message, arg == null ? null : new[] { arg });
     }
 
     /// <summary>Clicks the active, interactable button of that name (or the button showing a label of that name),

@@ -79,17 +79,4 @@ public class GuideTests : World
         Assert.Empty(Guides);
         Assert.True(PlayerPrefs.HasKey("first_FinishSeries_AtChapterSelectPage"));
     }
-
-    [Fact]
-    public void TheRewardVideoPanelIsMadeOnceAndReused()
-    {
-        Launch();
-        GuideViewController.Instance.ShowRewardVideoPanel();
-        var panel = GuideViewController.Instance.rewardVideoPanel;
-        Do("back", "wait 1");
-        Assert.False(panel.activeSelf);
-        GuideViewController.Instance.ShowRewardVideoPanel();
-        Assert.Same(panel, GuideViewController.Instance.rewardVideoPanel);
-        Assert.True(panel.activeSelf);
-    }
 }

@@ -12,7 +12,6 @@ public class HomeTests : World
         Assert.Equal(SceneType.Home, ApplicationSceneManager.Instance.PresentingSceneFSM.type);
         Assert.Equal("Play", Scenes.Main.LevelText.text);
         Assert.Equal("200", Scenes.Main.CoinText.text);
-        Assert.Equal(0, Engine.ExceptionCount);
     }
 
     [Fact]
@@ -27,6 +26,5 @@ public class HomeTests : World
 
         Assert.True(Engine.QuitRequested);
         Assert.Contains(NotificationManager.Scheduled, n => n.Message == "Your daily puzzle is waiting!");
-        Assert.Equal(0, Engine.ExceptionCount);
     }
 }

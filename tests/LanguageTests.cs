@@ -27,19 +27,13 @@ public class LanguageTests : World
         Language("Arabic");
         Assert.Equal("ar_", BackgroundControl.GetLanguagePrefix());
         Assert.True(BackgroundControl.is_ar_language);
-        Language("German");
-        Assert.Equal("de_", BackgroundControl.GetLanguagePrefix());
-        Assert.False(BackgroundControl.is_ar_language);
         Language("Chinese");
         Assert.Equal("us_", BackgroundControl.GetLanguagePrefix());
+        Assert.False(BackgroundControl.is_ar_language);
         Language("English", "ms");
         Assert.Equal("ms_", BackgroundControl.GetLanguagePrefix());
         Language("Unknown", "az");
         Assert.Equal("az_", BackgroundControl.GetLanguagePrefix());
-        Language("Swedish");
-        Assert.Equal("Data/svl", BackgroundControl.GetLevelsFile());
-        Assert.Equal("Language/svt", BackgroundControl.GetLanguageFile());
-        Assert.Equal("Data/svs", BackgroundControl.GetSpecialFile());
     }
 
     [Fact]

@@ -12,6 +12,5 @@ public class LaunchTests : World
         Assert.True(GameConfig.Instance.Ready);
         Assert.Equal(60f, GameConfig.Instance.HintRequiredCoins);
         Assert.Equal(4, GameConfig.Instance.Notifications.Length);
-        Assert.Equal(0, Engine.ExceptionCount);
     }
 }

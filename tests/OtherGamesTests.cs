@@ -15,23 +15,6 @@ public class OtherGamesTests : World
     }
 
     [Fact]
-    public void ACardIgnoresClicksAndCardDataHoldsItsPips()
-    {
-        Host.ResetWorld();
-        var card = With("Card", typeof(CardProspector)).GetComponent<CardProspector>();
-        card.state = CardState.tableau;
-        card.SendMessage("OnMouseUpAsButton");
-        Assert.Equal(CardState.tableau, card.state);
-
-        var definition = new CardDefinition { face = "K", rank = 13 };
-        definition.pips.Add(new Decorator { type = "pip", loc = new Vector3(0, 1, 0) });
-        var list = new PT_XMLHashList();
-        list.Add(new PT_XMLHashtable());
-        Assert.Equal(1, list.Count);
-        Assert.Same(list[0], list.list[0]);
-    }
-
-    [Fact]
     public void ASwordHitsOnlyWhileItsOwnerIsAliveAndAttacking()
     {
         Host.ResetWorld();

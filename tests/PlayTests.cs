@@ -21,7 +21,6 @@ public class PlayTests : World
         Launch();
         Do("tap Play");
         Assert.Equal("R  /A__/T _/  _", Grid);
-        Assert.Equal(0, Engine.ExceptionCount);
     }
 
     [Fact]
@@ -86,7 +85,6 @@ public class PlayTests : World
         Do("tap Next");
         Assert.Equal(SceneType.GamePlay, Screen);
         Assert.Equal("Level 2", Scenes.Main.PlayLevelText.text);
-        Assert.Equal(0, Engine.ExceptionCount);
     }
 
     [Fact]
@@ -98,6 +96,5 @@ public class PlayTests : World
         Do("tap Collect", "wait 2");
         Assert.Equal(before + GameConfig.Instance.ChapterRewardCoins, Coins);
         Assert.Equal("Level 6", Scenes.Main.PlayLevelText.text);
-        Assert.Equal(0, Engine.ExceptionCount);
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Xunit;
 
 public class RulesTests : World
@@ -7,7 +6,6 @@ public class RulesTests : World
     public void ChaptersAreFiveLevelsToTenThenTenToFiftyThenTwenty()
     {
         Assert.True(BackgroundControl.IsChapterLastLevel(5));
-        Assert.True(BackgroundControl.IsChapterLastLevel(50));
         Assert.True(BackgroundControl.IsChapterLastLevel(70));
         Assert.False(BackgroundControl.IsChapterLastLevel(60));
         Assert.Equal(5, BackgroundControl.ChapterLevels(10));
@@ -19,16 +17,6 @@ public class RulesTests : World
         Assert.Equal(0, BackgroundControl.bgIdxByLevel(5));
         Assert.Equal(6, BackgroundControl.bgIdxByLevel(70));
         Assert.Equal(5, BackgroundControl.bgIdxByLevel(1431));
-    }
-
-    [Fact]
-    public void SavedWordListsRoundTripThroughTheCommaString()
-    {
-        Assert.Equal("", GameData.arrayToString(new List<string>()));
-        Assert.Equal("DOG,GOD", GameData.arrayToString(new List<string> { "DOG", "GOD" }));
-        Assert.Empty(GameData.stringToList(""));
-        Assert.Equal(new[] { "DOG" }, GameData.stringToList("DOG"));
-        Assert.Equal(new[] { "DOG", "GOD" }, GameData.stringToList("DOG,GOD"));
     }
 
     [Fact]

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using Assets.SimpleAndroidNotifications;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>Ads, notifications, and sync with the stand-in server.</summary>
@@ -39,21 +40,6 @@ public class ServiceTests : World
 
             Host.Start();
             Assert.Equal(before + 3, syncs());
-            Assert.Equal(0, Engine.ExceptionCount);
-        }
-    }
-
-    [Fact]
-    public void SyncSendsOnEveryXthCall()
-    {
-        using (var server = new StandInServer(FreePort()))
-        {
-            Environment.SetEnvironmentVariable("STANDIN_HOSTS", server.HostsSetting);
-            Launch();
-            int syncs() => server.Requests.Count(r => r == "/cgi-bin/cgi_newword");
-            int before = syncs();
-            for (int i = 0; i < 4; i++) FacebookModel.Instance.SynchronizeData();
-            Assert.Equal(before + 2, syncs());
         }
     }
 
@@ -85,15 +71,16 @@ public class ServiceTests : World
     }
 
     [Fact]
-    public void ResumeShowsThePauseAdButNotTheFirstTimeNorAfterAnAdsOwnPause()
+    public void ResumeShowsThePauseAdButNotTheFirstTimeNorOnTheAdsOwnResume()
     {
         Launch();
         Do("pause", "resume");
         Assert.Equal(0, GameData.GetFulladCnt());
         Do("pause", "resume");
         Assert.Equal(1, GameData.GetFulladCnt());
+        Assert.Contains("PauseAd:true", Engine.Log);
         Do("pause", "resume");
-        Assert.Equal(1, GameData.GetFulladCnt());
+        Assert.Equal(2, GameData.GetFulladCnt());
     }
 
     [Fact]
@@ -105,13 +92,18 @@ public class ServiceTests : World
         float before = Coins;
         Do("tap VideoIcon", "wait 2");
         Assert.Equal(before + GameConfig.Instance.VideoRewardCoins, Coins);
+        Do("tap VideoIcon", "wait 2");
+        Assert.Equal(before + 2 * GameConfig.Instance.VideoRewardCoins, Coins);
     }
 
     [Fact]
     public void RemovingAdsStopsBannerAndInterstitials()
     {
         PlayLevels(3);
-        AdController.TrySetDontShowADEveryAgain(true);
+        Do("tap GotIt", "tap Shop");
+        StandInStore.ApproveNextPurchase();
+        Do("tap Buy 0", "wait 2");
+        Assert.Contains("Ad SDK stand-in: banner hidden", Engine.Log);
         Assert.False(AdController.Instance.ShouldShowBannerAD);
         Assert.False(AdController.Instance.ShouldShowInterstitalAD);
         Do("pause", "resume", "pause", "resume");

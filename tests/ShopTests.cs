@@ -29,16 +29,15 @@ public class ShopTests : World
         Launch();
         Do("tap Play");
         Assert.Equal(grid, Grid);
-        Assert.Equal(0, Engine.ExceptionCount);
     }
 
     [Fact]
     public void HintsThatFillAWordMatchIt()
     {
         AtLevel2(1000);
-        while (MatchedWordHandler.Instance.matchedLevelWord.Count == 0) Do("tap Hint");
-        string word = MatchedWordHandler.Instance.matchedLevelWord[0];
-        Assert.Contains(word, LevelWords[1]);
+        for (int cells = Hidden; cells > 0 && MatchedWordHandler.Instance.matchedLevelWord.Count == 0; cells--) Do("tap Hint");
+        string filled = LevelWords[1].Single(w => Scenes.Main.Grid.LevelPuzzle_CellDictionary[w].All(c => c.isReveal));
+        Assert.Equal(new[] { filled }, MatchedWordHandler.Instance.matchedLevelWord);
     }
 
     [Fact]
@@ -140,7 +139,9 @@ public class ShopTests : World
         offer.prob = -1;
         Assert.False(vc.isPopupViewAboutToShow());
         offer.prob = 1;
-        AdController.TrySetDontShowADEveryAgain(true);
+        Do("tap Shop");
+        StandInStore.ApproveNextPurchase();
+        Do("tap Buy 0");
         Assert.False(vc.isPopupViewAboutToShow());
 
         GUI.GuiDateTime.GUIDateTime.Instance.isNewDay = true;

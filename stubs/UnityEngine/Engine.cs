@@ -164,6 +164,13 @@ namespace UnityEngine
             }
             catch (Exception ex) { LogException(ex); return null; }
         }
+        /// <summary>Sends a message to every script, as Unity sends OnApplicationPause and OnApplicationQuit.</summary>
+        public static void Broadcast(string message, object arg)
+        {
+            foreach (var go in AllObjects())
+                foreach (var mb in go.GetComponents<MonoBehaviour>())
+                    CallMessage(mb, message, arg == null ? null : new[] { arg });
+        }
         public static void Run(Action action)
         {
             try { action(); } catch (Exception ex) { LogException(ex); }

@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): a store that initializes with the configured
 // products and answers every purchase unpaid (OnPurchaseFailed), unless a test's own call to
 // StandInStore.ApproveNextPurchase() approves the next one. Nothing else may approve a purchase.
+// The purchase dialog pauses the game while it shows (OnApplicationPause true, then false).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -109,6 +110,9 @@ namespace UnityEngine.Purchasing
         {
             bool paid = approveNext;
             approveNext = false;
+            // The purchase dialog comes in front of the game and closes.
+            Engine.Broadcast("OnApplicationPause", true);
+            Engine.Broadcast("OnApplicationPause", false);
             Debug.Log("Store stand-in: purchase of " + product.definition.id + (paid ? " approved by the test" : " not paid"));
             if (!paid) { listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined); return; }
             product.transactionID = Guid.NewGuid().ToString();

@@ -1,7 +1,8 @@
 // Stand-ins for the Java classes of the ad SDK (com.utility.*) and java.util.ArrayList that
 // ConfigUtilityClient reaches through the bridge: ads load at once and report to their listener;
-// showing one reports onShow, and a second later (as the ad plays) onFinishWithReward for a
-// rewarded video, then onDismiss.
+// a shown ad comes in front of the game (OnApplicationPause true), reports onShow, and a second
+// later (as the ad plays) onFinishWithReward for a rewarded video, then closes (OnApplicationPause
+// false), reports onDismiss and loads the next ad for the same listener.
 using System.Collections.Generic;
 
 namespace UnityEngine.AndroidStandIns
@@ -22,11 +23,9 @@ namespace UnityEngine.AndroidStandIns
     public class ConfigUtility
     {
         static readonly ConfigUtility instance = new ConfigUtility();
-        public string host, config;
         public static ConfigUtility getInstance() { return instance; }
         public void initialize(Activity activity, string host, string localConfig, ArrayList parsers)
         {
-            this.host = host; config = localConfig;
             Debug.Log("Ad SDK stand-in: config initialized with " + parsers.size() + " parsers");
         }
     }
@@ -56,13 +55,11 @@ namespace UnityEngine.AndroidStandIns
         static readonly Dictionary<string, InterstitialAd> interstitials = new Dictionary<string, InterstitialAd>();
         static AndroidJavaProxy rewardListener;
         static bool rewardLoaded;
-        public static int preferedBannerSize;
-        public static int shownInterstitials, shownRewards;
         /// <summary>How long a shown ad plays (simulated seconds) before it reports back, as on a device.</summary>
         const float AdSeconds = 1f;
 
-        internal static void Reset() { interstitials.Clear(); rewardListener = null; rewardLoaded = false; shownInterstitials = shownRewards = 0; }
-        public static void setPreferedBannerSize(int size) { preferedBannerSize = size; }
+        internal static void Reset() { interstitials.Clear(); rewardListener = null; rewardLoaded = false; AdViewClient.Current = null; }
+        public static void setPreferedBannerSize(int size) { }
         public static InterstitialAd getInterstitialAd(string placement)
         {
             InterstitialAd ad;
@@ -82,10 +79,10 @@ namespace UnityEngine.AndroidStandIns
             InterstitialAd ad;
             if (!interstitials.TryGetValue(placement, out ad) || !ad.loaded) return false;
             ad.loaded = false;
-            shownInterstitials++;
             Debug.Log("Ad SDK stand-in: interstitial shown");
+            Engine.Broadcast("OnApplicationPause", true);
             Listener.Tell(ad.listener, "onShow", ad, "standin", placement);
-            Engine.Later(AdSeconds, () => Listener.Tell(ad.listener, "onDismiss", ad));
+            Engine.Later(AdSeconds, () => { Engine.Broadcast("OnApplicationPause", false); Listener.Tell(ad.listener, "onDismiss", ad); ad.load(ad.listener); });
             return true;
         }
 
@@ -100,12 +97,18 @@ namespace UnityEngine.AndroidStandIns
         {
             if (!rewardLoaded) return false;
             rewardLoaded = false;
-            shownRewards++;
             Debug.Log("Ad SDK stand-in: rewarded video shown");
             var ad = new object();
             var listener = rewardListener;
+            Engine.Broadcast("OnApplicationPause", true);
             Listener.Tell(listener, "onShow", ad, "standin", "reward");
-            Engine.Later(AdSeconds, () => { Listener.Tell(listener, "onFinishWithReward", ad); Listener.Tell(listener, "onDismiss", ad); });
+            Engine.Later(AdSeconds, () =>
+            {
+                Listener.Tell(listener, "onFinishWithReward", ad);
+                Engine.Broadcast("OnApplicationPause", false);
+                Listener.Tell(listener, "onDismiss", ad);
+                loadRewardAd(listener);
+            });
             return true;
         }
     }
@@ -113,12 +116,12 @@ namespace UnityEngine.AndroidStandIns
     [JavaClass("com.utility.unity.plugin.AdViewClient")]
     public class AdViewClient
     {
-        AndroidJavaProxy listener;
-        public int position;
+        /// <summary>The banner view on the device, read by the host to show the banner.</summary>
+        public static AdViewClient Current;
         public bool visible = true, loaded;
-        public AdViewClient(string placement, Activity activity, int position) { this.position = position; }
-        public void setPosition(int p) { position = p; }
-        public void load(AndroidJavaProxy l) { listener = l; loaded = true; Debug.Log("Ad SDK stand-in: banner loaded"); Listener.Tell(l, "onSuccess", this); }
+        public AdViewClient(string placement, Activity activity, int position) { Current = this; }
+        public void setPosition(int p) { }
+        public void load(AndroidJavaProxy l) { loaded = true; Debug.Log("Ad SDK stand-in: banner loaded"); Listener.Tell(l, "onSuccess", this); }
         public void setVisibility(bool show) { visible = show; Debug.Log("Ad SDK stand-in: banner " + (show ? "shown" : "hidden")); }
         public void setVisibility(bool show, bool autopause) { setVisibility(show); }
         public bool isLoaded() { return loaded; }

@@ -75,8 +75,14 @@ namespace UnityEngine.AndroidStandIns
         public string getPackageName() { return Application.identifier; }
         public PackageManager getPackageManager() { return new PackageManager(); }
         public void runOnUiThread(AndroidJavaRunnable runnable) { runnable(); }
-        /// <summary>Logs the started intent, as the device would open the app that takes it.</summary>
-        public void startActivity(Intent intent) { Debug.Log("startActivity " + intent); }
+        /// <summary>Logs the started intent, as the device would open the app that takes it; that app comes in
+        /// front of the game (OnApplicationPause true) until the player comes back (false).</summary>
+        public void startActivity(Intent intent)
+        {
+            Debug.Log("startActivity " + intent);
+            Engine.Broadcast("OnApplicationPause", true);
+            Engine.Broadcast("OnApplicationPause", false);
+        }
     }
 
     [JavaClass("android.content.Intent")]
