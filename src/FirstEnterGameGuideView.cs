@@ -71,7 +71,7 @@ public class FirstEnterGameGuideView : MonoBehaviour
 		
 		// The short delay lets the hidden hint settle before the tutorial object is removed.
 		Destroy(this.gameObject,0.3f);
-		SingleInstance<GuideViewController>.Instance.Invoke("ShowPlayGuideView_2", 0.3f);
+		SingleInstance<GuideViewController>.Instance.Invoke("ShowPlayGuideView_2", 0.4f);
 	}
 
 	/// <summary>

@@ -24,6 +24,9 @@ public class GuideTests : World
         Do("swipe DOG");
         Assert.Equal(new[] { "FirstEnterGame_2" }, Guides);
         Assert.Equal("GOD", PickupedLetterHandler.Instance.RequestMatchWord);
+        float coins = GameData.Instance.CoinBalance;
+        Do("tap Hint");
+        Assert.Equal(coins, GameData.Instance.CoinBalance);
         Do("swipe GOD");
         Assert.Empty(Guides);
         Assert.Equal("", PickupedLetterHandler.Instance.RequestMatchWord);

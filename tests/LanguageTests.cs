@@ -52,7 +52,7 @@ public class LanguageTests : World
     {
         Launch();
         var labels = GameObject.Find("MenuCanvas/LanguageLabels").GetComponent<LanguageObject>();
-        Assert.Equal("Collect 50", labels.obj_collect_x.text);
+        Assert.Equal("Collect 50", Scenes.Main.Collect.GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("Next", labels.obj_next.text);
         Assert.False(GameObject.Find("MenuCanvas").transform.Find("TestPanel").gameObject.activeSelf);
         Host.Tap("TestIAP");

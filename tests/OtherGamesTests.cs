@@ -127,15 +127,15 @@ public class OtherGamesTests : World
         Assert.Equal(new Vector3(-2, 2, 0), a.transform.position);
         Assert.Equal(new Vector3(-2, 2, 0), b.transform.position);
         Assert.Equal(2, target.transform.position.y, 3);
+        Assert.Equal(3, target.transform.position.x, 3);
+        Assert.Equal(1, target.transform.localScale.y, 3);
         Engine.Run(1f);
         Assert.True(a.transform.position == Vector3.zero);
         Assert.Equal(0.2f, target.transform.localScale.y, 3);
         Assert.Equal(4, target.transform.position.x, 3);
 
-        var fps = With("FPS", typeof(FPS));
+        With("FPS", typeof(FPS));
         Engine.Run(1f);
-        UnityEngine.GUI.Labels.Clear();
-        fps.SendMessage("OnGUI");
         Assert.Matches(@"^\d+\.\d ms \(\d+ fps\)$", UnityEngine.GUI.Labels.Single());
     }
 

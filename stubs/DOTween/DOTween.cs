@@ -173,6 +173,8 @@ namespace DG.Tweening
         readonly List<Item> items = new List<Item>();
         float lastAppendAt;
         float lastTime;
+        /// <summary>A sequence's own timeline is linear; only its tweens have eases.</summary>
+        internal Sequence() { ease = Ease.Linear; }
 
         internal override void Startup() { }
         void Adopt(Tween t)

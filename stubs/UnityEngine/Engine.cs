@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: the object registry, Awake/OnEnable/Start/Update/
-// LateUpdate/FixedUpdate/OnDisable/OnDestroy, Invoke by name, coroutines, deferred Destroy and scene
+// LateUpdate/FixedUpdate/OnGUI/OnDisable/OnDestroy, Invoke by name, coroutines, deferred Destroy and scene
 // loads. The host (example/) calls Step() for each frame; time advances by a fixed step.
 using System;
 using System.Collections;
@@ -276,7 +276,7 @@ namespace UnityEngine
 
         static bool Live(Behaviour b) { return !b.destroyed && b.enabled && b.awoken && b.gameObject != null && b.gameObject.activeInHierarchy; }
 
-        /// <summary>Runs one frame: Start, FixedUpdate, Update, invokes, coroutines, plug-ins, LateUpdate, destroys, scene load.</summary>
+        /// <summary>Runs one frame: Start, FixedUpdate, Update, invokes, coroutines, plug-ins, LateUpdate, OnGUI, destroys, scene load.</summary>
         public static void Step()
         {
             Time.Advance(FrameStep);
@@ -307,6 +307,8 @@ namespace UnityEngine
             foreach (var l in later.Where(l => l.Key <= Time.timeAsDouble).ToArray()) { later.Remove(l); Run(l.Value); }
             if (OnFrame != null) foreach (Action a in OnFrame.GetInvocationList()) Run(a);
             foreach (var b in snapshot) if (b.started && Live(b) && b is MonoBehaviour mb) Call(mb, "LateUpdate");
+            GUI.Labels.Clear();
+            foreach (var b in snapshot) if (b.started && Live(b) && b is MonoBehaviour mb) Call(mb, "OnGUI");
 
             foreach (var d in destroyQueue.Where(d => d.Value <= Time.timeAsDouble).ToArray()) { destroyQueue.Remove(d); DestroyNow(d.Key); }
             Input.EndFrame();

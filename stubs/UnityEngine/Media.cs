@@ -121,10 +121,10 @@ namespace UnityEngine
     /// <summary>IMGUI: a label drawn this frame is kept, so the host and tests can read it.</summary>
     public static class GUI
     {
+        /// <summary>The labels drawn in the last frame's OnGUI.</summary>
         public static readonly List<string> Labels = new List<string>();
         public static Color color = Color.white;
         public static void Label(Rect position, string text) { Labels.Add(text); }
         public static void Label(Rect position, string text, GUIStyle style) { Labels.Add(text); }
-        public static bool Button(Rect position, string text) { return false; }
     }
 }
