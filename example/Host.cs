@@ -62,11 +62,11 @@ public static class Host
             && (Time.frameCount - Engine.SceneLoadFrame < 3 || Engine.Busy(1.0, DG.Tweening.DOTween.AnyFiniteTweenRunning))) Engine.Step();
     }
 
-    /// <summary>Runs one command line; false when the game has quit.</summary>
-    public static bool Command(string line)
+    /// <summary>Runs one command line.</summary>
+    public static void Command(string line)
     {
         var parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-        if (parts.Length == 0) return true;
+        if (parts.Length == 0) return;
         string arg = parts.Length > 1 ? parts[1].Trim() : "";
         switch (parts[0].ToLowerInvariant())
         {
@@ -76,11 +76,10 @@ public static class Host
             case "back": Input.PressKey(KeyCode.Escape); break;
             case "pause": Engine.Broadcast("OnApplicationPause", true); break;
             case "resume": Engine.Broadcast("OnApplicationPause", false); break;
-            case "quit": Engine.Broadcast("OnApplicationQuit", null); Engine.QuitRequested = true; return false;
-            default: Engine.AddLog("unknown command: " + line); return true;
+            case "quit": Engine.Broadcast("OnApplicationQuit", null); Engine.QuitRequested = true; return;
+            default: Engine.AddLog("unknown command: " + line); return;
         }
         Settle();
-        return !Engine.QuitRequested;
     }
 
     /// <summary>Clicks the active, interactable button of that name (or the button showing a label of that name),

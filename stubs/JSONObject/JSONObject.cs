@@ -9,7 +9,7 @@ using System.Text.Json;
 
 public class JSONObject
 {
-    public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL, BAKED }
+    public enum Type { NULL, STRING, NUMBER, OBJECT, ARRAY, BOOL }
     public Type type = Type.NULL;
     public List<JSONObject> list = new List<JSONObject>();
     public List<string> keys = new List<string>();
@@ -53,12 +53,6 @@ public class JSONObject
 
     public bool IsNumber { get { return type == Type.NUMBER; } }
     public bool IsObject { get { return type == Type.OBJECT; } }
-    public bool IsArray { get { return type == Type.ARRAY; } }
-    public bool IsString { get { return type == Type.STRING; } }
-    public bool IsBool { get { return type == Type.BOOL; } }
-    public bool IsNull { get { return type == Type.NULL; } }
-    public float f { get { return (float)n; } }
-    public int Count { get { return list.Count; } }
 
     public void Add(JSONObject obj)
     {
@@ -71,10 +65,7 @@ public class JSONObject
         keys.Add(name); list.Add(obj ?? new JSONObject());
     }
     public void AddField(string name, string val) { AddField(name, new JSONObject(Type.STRING) { str = val }); }
-    public void AddField(string name, bool val) { AddField(name, new JSONObject(Type.BOOL) { b = val }); }
     public void AddField(string name, int val) { AddField(name, new JSONObject(Type.NUMBER) { n = val, i = val, useInt = true }); }
-    public void AddField(string name, long val) { AddField(name, new JSONObject(Type.NUMBER) { n = val, i = val, useInt = true }); }
-    public void AddField(string name, float val) { AddField(name, new JSONObject(Type.NUMBER) { n = val, i = (long)val }); }
     public bool HasField(string name) { return type == Type.OBJECT && keys.Contains(name); }
     public JSONObject GetField(string name)
     {
@@ -82,8 +73,6 @@ public class JSONObject
         int idx = keys.IndexOf(name);
         return idx < 0 ? null : list[idx];
     }
-    public JSONObject this[string name] { get { return GetField(name); } }
-    public JSONObject this[int index] { get { return list[index]; } }
 
     public override string ToString()
     {

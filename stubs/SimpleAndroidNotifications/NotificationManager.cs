@@ -15,9 +15,7 @@ namespace Assets.SimpleAndroidNotifications
     public class ScheduledNotification
     {
         public int Id;
-        public TimeSpan Delay;
-        public string Title, Message;
-        public Enums.NotificationIcon Icon;
+        public string Message;
     }
 
     public static class NotificationManager
@@ -27,7 +25,7 @@ namespace Assets.SimpleAndroidNotifications
 
         public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, Enums.NotificationIcon smallIcon = Enums.NotificationIcon.Bell)
         {
-            var n = new ScheduledNotification { Id = nextId++, Delay = delay, Title = title, Message = message, Icon = smallIcon };
+            var n = new ScheduledNotification { Id = nextId++, Message = message };
             Scheduled.Add(n);
             Debug.Log(string.Format("Notification {0} scheduled in {1:%d}d {1:hh\\:mm}: {2}: {3}", n.Id, delay, title, message));
             return n.Id;

@@ -51,7 +51,6 @@ namespace UnityEngine
             Time.Reset(); Input.Clear(); PlayerPrefs.Reload(); Resources.Clear(); GUI.Labels.Clear();
             UnityEngine.AndroidStandIns.AdManager.Reset();
             Assets.SimpleAndroidNotifications.NotificationManager.Scheduled.Clear();
-            TORVONO.FlurryAnalytics.Instance.Events.Clear();
             UnityEngine.Purchasing.StandInStore.Current = null;
         }
 

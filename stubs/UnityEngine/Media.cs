@@ -28,14 +28,12 @@ namespace UnityEngine
     {
         internal string state;
         public bool IsName(string name) { return state == name || (state != null && state.EndsWith("." + name)); }
-        public float normalizedTime;
     }
     public class Animator : Behaviour
     {
         /// <summary>The state the controller is in; scripts and the host set it.</summary>
         public string currentState = "Idle";
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = currentState }; }
         public void Play(string state) { currentState = state; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
@@ -51,12 +49,9 @@ namespace UnityEngine
     public sealed class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[0];
-        public float startWidth = 1, endWidth = 1, widthMultiplier = 1;
-        public Color startColor = Color.white, endColor = Color.white;
-        public bool useWorldSpace = true, loop;
+        public bool loop;
         public int sortingLayerID;
         public int positionCount { get { return points.Length; } set { Array.Resize(ref points, Math.Max(0, value)); } }
-        public int numPositions { get { return positionCount; } set { positionCount = value; } }
         public void SetPosition(int index, Vector3 p) { points[index] = p; }
     }
 

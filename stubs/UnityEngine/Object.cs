@@ -107,7 +107,6 @@ namespace UnityEngine
                 return p == null || p.gameObject.activeInHierarchy;
             }
         }
-        public bool isStatic;
 
         public void SetActive(bool value)
         {
@@ -247,7 +246,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
         public static void print(object message) { Debug.Log(message); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }

@@ -16,12 +16,9 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime = 0.02f;
         public static double timeAsDouble { get; private set; }
         public static float time { get { return (float)timeAsDouble; } }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; private set; }
         internal static void Reset() { timeScale = 1; deltaTime = 0; unscaledDeltaTime = 0; timeAsDouble = 0; unscaledTime = 0; frameCount = 0; }
         internal static void Advance(float step)
@@ -40,12 +37,10 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         public static Vector3 mousePosition;
         public static bool multiTouchEnabled = true;
-        public static int touchCount { get { return 0; } }
         public static bool GetMouseButtonDown(int b) { return down[b]; }
         public static bool GetMouseButton(int b) { return held[b]; }
         public static bool GetMouseButtonUp(int b) { return up[b]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool anyKeyDown { get { return keysDown.Count > 0 || down.Any(x => x); } }
 
         /// <summary>Host side: the pointer goes down, is held or goes up in the next frame.</summary>
         public static void PressMouse(Vector3 position) { mousePosition = position; down[0] = true; held[0] = true; }
@@ -61,7 +56,6 @@ namespace UnityEngine
         public static int width = 1080;
         public static int height = 1920;
         public static float dpi = 420f;
-        public static bool fullScreen = true;
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -76,7 +70,6 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static string version = "1.0";
         public static string identifier = "com.example.wordgame";
@@ -107,7 +100,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild = true;
         static void Write(string prefix, object message)
         {
             string text = message == null ? "Null" : message.ToString();
@@ -208,7 +200,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel = "Stand-in Android Device";
-        public static string deviceUniqueIdentifier = "standin-device";
         public static string operatingSystem = "Android OS 10 / API-29";
         public static int systemMemorySize = 4096;
     }

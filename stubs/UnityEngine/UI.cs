@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI (UnityEngine.UI), UnityEngine.Events and UnityEngine.EventSystems: plain
-// data holders; Button.onClick and EventTrigger entries are called by the host's taps.
+// data holders; Button.onClick is called by the host's taps.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,48 +21,29 @@ namespace UnityEngine
     public static class ColorUtility
     {
         public static string ToHtmlStringRGBA(Color c) { Color32 x = c; return x.r.ToString("X2") + x.g.ToString("X2") + x.b.ToString("X2") + x.a.ToString("X2"); }
-        public static bool TryParseHtmlString(string s, out Color color)
-        {
-            color = Color.white;
-            s = s.TrimStart('#');
-            if ((s.Length != 6 && s.Length != 8) || !uint.TryParse(s, System.Globalization.NumberStyles.HexNumber, null, out var v)) return false;
-            if (s.Length == 6) v = (v << 8) | 0xFF;
-            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
-            return true;
-        }
     }
 
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
-        public bool ignoreParentGroups;
     }
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public sealed class Canvas : Behaviour
     {
         public int sortingOrder;
         public bool overrideSorting;
         public string sortingLayerName = "Default";
-        public RenderMode renderMode;
-        public Camera worldCamera;
         public float scaleFactor = 1f;
-        public bool pixelPerfect;
     }
     public abstract class Renderer : Component
     {
         public bool enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial;
         public int sortingOrder;
         public string sortingLayerName = "Default";
     }
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public Color backgroundColor = Color.black;
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
     }
 
@@ -73,11 +54,6 @@ namespace UnityEngine
         {
             localPoint = rect.InverseTransformPoint(new Vector3(screenPoint.x, screenPoint.y, rect.position.z));
             return true;
-        }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            Vector2 p; ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out p);
-            return rect.rect.Contains(p);
         }
     }
 }
@@ -144,8 +120,7 @@ namespace UnityEngine.EventSystems
     public class BaseEventData { }
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position, delta, pressPosition;
-        public GameObject pointerPress, pointerEnter;
+        public Vector2 position, delta;
         public int pointerId;
         public PointerEventData(EventSystem system) { }
     }
@@ -171,7 +146,6 @@ namespace UnityEngine.EventSystems
         public static bool PointerOverUI;
         public bool IsPointerOverGameObject() { return PointerOverUI; }
         public bool IsPointerOverGameObject(int pointerId) { return PointerOverUI; }
-        public GameObject currentSelectedGameObject;
     }
     public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
     public class EventTrigger : MonoBehaviour
@@ -184,11 +158,6 @@ namespace UnityEngine.EventSystems
             public TriggerEvent callback = new TriggerEvent();
         }
         public List<Entry> triggers = new List<Entry>();
-        /// <summary>Host side: runs the entries of one event type.</summary>
-        public void Raise(EventTriggerType type, BaseEventData data)
-        {
-            foreach (var e in triggers.ToArray()) if (e.eventID == type) e.callback.Invoke(data);
-        }
     }
 }
 
@@ -198,7 +167,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private Color m_Color = Color.white;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool raycastTarget = true;
         public Material material;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
@@ -211,29 +179,13 @@ namespace UnityEngine.UI
         public int fontSize = 14;
         public TextAnchor alignment;
         public FontStyle fontStyle;
-        public bool resizeTextForBestFit;
-        public int resizeTextMaxSize = 40, resizeTextMinSize = 10;
-        public float lineSpacing = 1;
-        public bool supportRichText = true;
-        public HorizontalWrapMode horizontalOverflow;
-        public VerticalWrapMode verticalOverflow;
-        public float preferredWidth { get { return m_Text.Length * fontSize * 0.6f; } }
-        public float preferredHeight { get { return fontSize * 1.2f; } }
     }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type;
-        public FillMethod fillMethod;
         public float fillAmount = 1f;
-        public bool fillClockwise = true;
-        public int fillOrigin;
-        public bool preserveAspect;
     }
     public class Selectable : UIBehaviour
     {
@@ -253,10 +205,7 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : LayoutGroup
     {
         public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-        public Vector2 cellSize = new Vector2(100, 100);
-        public Vector2 spacing;
         public Constraint constraint;
-        public int constraintCount = 2;
     }
     public class AspectRatioFitter : UIBehaviour
     {
@@ -266,14 +215,8 @@ namespace UnityEngine.UI
     }
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true, vertical = true;
-        public Vector2 normalizedPosition;
-        public float verticalNormalizedPosition = 1, horizontalNormalizedPosition;
-        public Vector2 velocity;
-        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
+        public bool horizontal = true;
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnEndDrag(PointerEventData eventData) { }

@@ -26,14 +26,12 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; internal set; }
         public bool availableToPurchase { get; internal set; }
         public string receipt { get; internal set; }
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
         public string transactionID { get; internal set; }
     }
     public class ProductCollection
     {
         internal readonly List<Product> list = new List<Product>();
         public Product WithID(string id) { return list.FirstOrDefault(p => p.definition.id == id); }
-        public Product[] all { get { return list.ToArray(); } }
     }
     public class PurchaseEventArgs
     {
@@ -73,7 +71,6 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
         public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(); }
-        public ConfigurationBuilder AddProduct(string id, ProductType type) { return AddProduct(id, type, null); }
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             products.Add(new ProductDefinition { id = id, type = type, storeSpecificId = storeIDs == null ? id : storeIDs.For(GooglePlay.Name, id) });

@@ -53,7 +53,7 @@ namespace GUI.View
         }
 
         /// <summary>
-        /// At the prefab's own scale, at the parent's centre, shown directly.
+        /// At scale one, at the parent's centre, shown directly.
         /// </summary>
         public static GameObject PresentPopoverViewFormPath(string targetTransformParent, string objectPath)
         {

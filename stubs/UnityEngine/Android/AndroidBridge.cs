@@ -86,8 +86,6 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Invoke(type, null, methodName, args)); }
         public T Get<T>(string fieldName) { return As<T>(Field(type, instance, fieldName)); }
         public T GetStatic<T>(string fieldName) { return As<T>(Field(type, null, fieldName)); }
-        public void Set<T>(string fieldName, T value) { type.GetField(fieldName).SetValue(instance, value); }
-        public object Instance { get { return instance; } }
         public void Dispose() { }
     }
 

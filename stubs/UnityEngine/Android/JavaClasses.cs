@@ -51,7 +51,6 @@ namespace UnityEngine.AndroidStandIns
     {
         public const string TELEPHONY_SERVICE = "phone";
         public const string NOTIFICATION_SERVICE = "notification";
-        public const string ACTIVITY_SERVICE = "activity";
     }
 
     [JavaClass("android.telephony.TelephonyManager")]
@@ -89,15 +88,12 @@ namespace UnityEngine.AndroidStandIns
     public class Intent
     {
         public const string ACTION_SEND = "android.intent.action.SEND";
-        public const string ACTION_VIEW = "android.intent.action.VIEW";
         public const string EXTRA_EMAIL = "android.intent.extra.EMAIL";
         public const string EXTRA_TITLE = "android.intent.extra.TITLE";
         public const string EXTRA_SUBJECT = "android.intent.extra.SUBJECT";
         public const string EXTRA_TEXT = "android.intent.extra.TEXT";
         public const int FLAG_GRANT_READ_URI_PERMISSION = 1;
-        public const int FLAG_ACTIVITY_NEW_TASK = 0x10000000;
         public string action, type, data;
-        public int flags;
         public readonly Dictionary<string, object> extras = new Dictionary<string, object>();
         public Intent() { }
         public Intent(string action) { this.action = action; }
@@ -105,7 +101,7 @@ namespace UnityEngine.AndroidStandIns
         public Intent setType(string t) { type = t; return this; }
         public Intent setData(object uri) { data = uri == null ? null : uri.ToString(); return this; }
         public Intent putExtra(string name, object value) { extras[name] = value; return this; }
-        public Intent addFlags(int f) { flags |= f; return this; }
+        public Intent addFlags(int f) { return this; }
         public override string ToString()
         {
             var parts = new List<string> { "action=" + action };
