@@ -10,9 +10,13 @@ public class BGMControl : MonoBehaviour {
         }
         TryPlayBGM();
         // Subscribes only after the first play attempt, so a setting change during Start is
-        // missed; the subscription is never removed.
+        // missed; the subscription is removed in OnDestroy.
         SingleInstance<GameSetting>.Instance.SettingChange += onMusicSettingChange;
 	}
+
+    void OnDestroy() {
+        SingleInstance<GameSetting>.Instance.SettingChange -= onMusicSettingChange;
+    }
 
     void TryPlayBGM() {
         if (SingleInstance<GameSetting>.Instance.MusicOn) {

@@ -302,8 +302,8 @@ public class BackgroundControl : SingleInstance<BackgroundControl>
     {
         try
         {
-            AndroidJavaClass localeClass = new AndroidJavaClass("java.util.Locale");
-            AndroidJavaObject defaultLocale = localeClass.CallStatic<AndroidJavaObject>("getDefault");
+            using AndroidJavaClass localeClass = new AndroidJavaClass("java.util.Locale");
+            using AndroidJavaObject defaultLocale = localeClass.CallStatic<AndroidJavaObject>("getDefault");
             String language = defaultLocale.Call<String>("getLanguage");
             return language.ToUpper();
         }

@@ -88,7 +88,16 @@ public class FacebookModel : SingleInstance<FacebookModel>
                 Loading.completeflag++;
                 return;
             }
-            string resultJson = decrypt(result.Text);
+            string resultJson;
+            try
+            {
+                resultJson = decrypt(result.Text);
+            }
+            catch (FormatException)
+            {
+                Loading.completeflag++;
+                return;
+            }
             JSONObject takeJson = new JSONObject(resultJson);
             if (!takeJson.IsObject)
             {

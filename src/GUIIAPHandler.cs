@@ -28,6 +28,7 @@ public class GUIIAPHandler : SingleInstance<GUIIAPHandler>
         }
         purchasedIndex = idx;
 
+        GUIInAppPurchase.Instance.PurchaseProcessSuccessEvent -= OnPurchasedSuccess;
         GUIInAppPurchase.Instance.PurchaseProcessSuccessEvent += OnPurchasedSuccess;
         if (testIAP)
         {

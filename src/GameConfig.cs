@@ -267,12 +267,20 @@ public class GameConfig : SingleInstance<GameConfig>
             if (Application.platform == RuntimePlatform.Android)
                 fInfo = new FileInfo(Application.persistentDataPath + "/config_online.json");
             // Create() truncates any existing file, so the new download fully replaces the old
-            // config.
-            var fStream = fInfo.Create();
-            fStream.Write(bytes, 0, bytes.Length);
-            fStream.Close(); fStream.Dispose();
-            if (downloadCompleted != null)
-                downloadCompleted();
+            // config. A folder that cannot be written counts as a failed download.
+            try
+            {
+                var fStream = fInfo.Create();
+                fStream.Write(bytes, 0, bytes.Length);
+                fStream.Close(); fStream.Dispose();
+                if (downloadCompleted != null)
+                    downloadCompleted();
+            }
+            catch (SystemException)
+            {
+                if (downloadFailed != null)
+                    downloadFailed();
+            }
         }
         else if (downloadFailed != null)
             downloadFailed();

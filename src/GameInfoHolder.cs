@@ -69,11 +69,11 @@ public class GameInfoHolder : SingleInstance<GameInfoHolder> {
 	}
 	
 	/// <summary>
-	/// LastPlayingLevelOrder is 1-based: order 3 loads allLevelsData[2]. When the order is at or
-	/// past the list count the current level is left unchanged.
+	/// LastPlayingLevelOrder is 1-based: order 3 loads allLevelsData[2]. When the order is past
+	/// the list count the current level is left unchanged.
 	/// </summary>
 	void RestorePlayingLevel(){
-		if(SingleInstance<GameData>.Instance.LastPlayingLevelOrder >= SingleInstance<LevelData>.Instance.allLevelsData.Count){
+		if(SingleInstance<GameData>.Instance.LastPlayingLevelOrder > SingleInstance<LevelData>.Instance.allLevelsData.Count){
 			return;
 		}
 

@@ -164,11 +164,11 @@ public class MatchedWordHandler : SingleInstance<MatchedWordHandler> {
 	}
 
 	/// <summary>
-	/// Compares counts only; a duplicate in matchedLevelWord could report completion early.
+	/// Complete when no level word is left unmatched; saved matches of another level do not count.
 	/// </summary>
 	public bool levelCompleted{
 		get {
-			return this.levelWord.Count == this.matchedLevelWord.Count;
+			return this.unMatchedLevelWord.Count == 0;
 		}
 
 	}

@@ -78,11 +78,11 @@ public class WordDictionary : SingleInstance<WordDictionary>
 	//Match result
 	public bool Match (string word)
 	{
-        // A level without a bonus entry, or reading while the thread is still filling the table,
-        // logs the error and returns false rather than throwing.
+        // A level without a bonus entry logs the error and returns false rather than throwing; a
+        // read waits while the thread is still filling the table.
         try
         {
-            return this.AllLevelBonusWord[SingleInstance<GameInfoHolder>.Instance.currentLevel.order].Contains(word);
+            lock (lockInitBonusWord) return this.AllLevelBonusWord[SingleInstance<GameInfoHolder>.Instance.currentLevel.order].Contains(word);
         }
         catch (System.Exception e)
         {

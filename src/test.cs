@@ -34,10 +34,7 @@ public class Test : MonoBehaviour
         GUIBezierPath.Instance.cleanAllAnchotPointAction += cleanWords;
     }
 
-    /// <summary>
-    /// Named onDestroy in lower case, so Unity never calls it and the handlers stay subscribed.
-    /// </summary>
-    void onDestroy()
+    void OnDestroy()
     {
         GUIBezierPath.Instance.removeAnchorPointAction -= removeWord;
         GUIBezierPath.Instance.cleanAllAnchotPointAction -= cleanWords;
@@ -112,17 +109,17 @@ public class wordObject : MonoBehaviour
             Test.Instance.words.Add(this);
             // With the default flag the point goes before the pointer point, keeping the pointer
             // point last.
-            GUILinePath.Instance.addAnchorPoint(self.localPosition);
+            GUIBezierPath.Instance.addAnchorPoint(self.localPosition);
         }
         else
         {
-            if (GUILinePath.Instance.anchorPointsList.Count <= 2)
+            if (GUIBezierPath.Instance.anchorPointsList.Count <= 2)
             {
                 return;
             }
-            if (GUILinePath.Instance.anchorPointsList.IndexOf(self.localPosition) == GUILinePath.Instance.anchorPointsList.Count - 1 - 2)
+            if (GUIBezierPath.Instance.anchorPointsList.IndexOf(self.localPosition) == GUIBezierPath.Instance.anchorPointsList.Count - 1 - 2)
             {
-                GUILinePath.Instance.removeAnchorPoint();
+                GUIBezierPath.Instance.removeAnchorPoint();
                 return;
             }
         }
@@ -138,17 +135,17 @@ public class wordObject : MonoBehaviour
         {
             didAddToList = true;
             Test.Instance.words.Add(this);
-            GUILinePath.Instance.addAnchorPoint(self.localPosition);
+            GUIBezierPath.Instance.addAnchorPoint(self.localPosition);
         }
         else
         {
-            if (GUILinePath.Instance.anchorPointsList.Count <= 2)
+            if (GUIBezierPath.Instance.anchorPointsList.Count <= 2)
             {
                 return;
             }
-            if (GUILinePath.Instance.anchorPointsList.IndexOf(self.localPosition) == GUILinePath.Instance.anchorPointsList.Count - 1 - 2)
+            if (GUIBezierPath.Instance.anchorPointsList.IndexOf(self.localPosition) == GUIBezierPath.Instance.anchorPointsList.Count - 1 - 2)
             {
-                GUILinePath.Instance.removeAnchorPoint();
+                GUIBezierPath.Instance.removeAnchorPoint();
                 return;
             }
         }

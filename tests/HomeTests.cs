@@ -27,4 +27,15 @@ public class HomeTests : World
         Assert.True(Engine.QuitRequested);
         Assert.Contains(NotificationManager.Scheduled, n => n.Message == "Your daily puzzle is waiting!");
     }
+
+    [Fact]
+    public void AtTheLastLevelHomeSaysComingSoonAndTheLastLevelIsRestored()
+    {
+        Launch();
+        int last = LevelData.Instance.allLevelsData.Count;
+        GameData.Instance.LastPlayingLevelOrder = last;
+        Launch();
+        Assert.Equal("Coming soon", Scenes.Main.LevelText.text);
+        Assert.Equal(last, GameInfoHolder.Instance.currentLevel.order);
+    }
 }

@@ -126,6 +126,7 @@ public class OtherGamesTests : World
         Engine.Run(1f);
         Assert.Equal(new Vector3(-2, 2, 0), a.transform.position);
         Assert.Equal(new Vector3(-2, 2, 0), b.transform.position);
+        Assert.Equal(new Vector3(5, 5, 0), GUIBezierPathTool.bezierPathForTwoPointWithControlPoint(Vector3.zero, new Vector3(10, 0, 0), new Vector3(5, 10, 0), 2)[1]);
         Assert.Equal(2, target.transform.position.y, 3);
         Assert.Equal(3, target.transform.position.x, 3);
         Assert.Equal(1, target.transform.localScale.y, 3);
@@ -140,13 +141,15 @@ public class OtherGamesTests : World
     }
 
     [Fact]
-    public void TheBezierDemoDrawsAlongTheDragAndClearsOnRelease()
+    public void TheBezierDemoDrawsAlongTheDragThroughItsLettersAndClearsOnRelease()
     {
         Host.ResetWorld();
         var canvas = Scenes.UI("Canvas", null);
         var line = With("Bezier", typeof(LineRenderer), typeof(GUIBezierPath));
         var test = canvas.AddComponent<Test>();
         test.targetRect = canvas.transform as RectTransform;
+        var letter = Scenes.Box("Letter", canvas.transform, 100, 100).AddComponent<wordObject>();
+        ((RectTransform)letter.transform).anchoredPosition = new Vector2(200, 0);
         Engine.Step();
         Input.PressMouse(Vector3.zero);
         Engine.Step();
@@ -154,25 +157,14 @@ public class OtherGamesTests : World
         Engine.Step();
         var path = line.GetComponent<GUIBezierPath>();
         Assert.True(path.anchorPointsList.Single() == new Vector3(200, 100, 1));
+        letter.SendMessage("OnMouseEnter");
+        Assert.Contains(letter, test.words);
+        Assert.True(path.anchorPointsList.First() == new Vector3(200, 0, 0));
         Input.ReleaseMouse(Vector3.zero);
         Engine.Step();
         Assert.Empty(path.anchorPointsList);
-    }
-
-    [Fact]
-    public void ALetterOfTheLineDemoJoinsThePlayLine()
-    {
-        PlayLevels(1);
-        Do("tap Next");
-        With("Bezier", typeof(LineRenderer), typeof(GUIBezierPath));
-        var test = With("Test", typeof(Test)).GetComponent<Test>();
-        var letter = Scenes.Box("Letter", GameObject.Find("UICanvas/PlayView").transform, 100, 100).AddComponent<wordObject>();
-        ((RectTransform)letter.transform).anchoredPosition = new Vector2(200, 0);
-        Engine.Step();
-        letter.SendMessage("OnMouseDown");
-        Assert.True(test.Pressed);
-        Assert.Contains(letter, test.words);
-        Assert.Contains(new Vector3(200, 0, 0), GUILinePath.Instance.anchorPointsList);
+        Assert.Empty(test.words);
+        Assert.False(letter.didAddToList);
     }
 
     [Fact]

@@ -44,6 +44,26 @@ public class ServiceTests : World
     }
 
     [Fact]
+    public void APullAnsweredWithPlainTextLeavesTheLaunchGoing()
+    {
+        int port = FreePort();
+        using (var listener = new HttpListener())
+        {
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                var page = System.Text.Encoding.UTF8.GetBytes("<html>down for maintenance</html>");
+                try { for (;;) { var c = listener.GetContext(); c.Response.OutputStream.Write(page, 0, page.Length); c.Response.Close(); } }
+                catch (Exception) { }
+            });
+            Environment.SetEnvironmentVariable("STANDIN_HOSTS", "sync.example=127.0.0.1:" + port);
+            Launch();
+            Assert.Equal(SceneType.Home, Screen);
+        }
+    }
+
+    [Fact]
     public void TheBannerShowsPastItsLevelAndLiftsTheTray()
     {
         PlayLevels(3);

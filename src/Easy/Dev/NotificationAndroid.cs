@@ -10,7 +10,7 @@ namespace Easy.Dev
 	public class NotificationAndroid {
         public static void Cancel(int id)
         {
-            AndroidJavaObject notifyManager = GetNotificationManager();
+            using AndroidJavaObject notifyManager = GetNotificationManager();
             if (notifyManager == null)
             {
                 Debug.Log("notifyManager not get");
@@ -22,7 +22,7 @@ namespace Easy.Dev
 
         public static void Cancel(string tag, int id)
         {
-            AndroidJavaObject notifyManager = GetNotificationManager();
+            using AndroidJavaObject notifyManager = GetNotificationManager();
             if (notifyManager == null)
             {
                 Debug.Log("notifyManager not get");
@@ -34,7 +34,7 @@ namespace Easy.Dev
 
         public static void CancelAll()
         {
-            AndroidJavaObject notifyManager = GetNotificationManager();
+            using AndroidJavaObject notifyManager = GetNotificationManager();
             if (notifyManager == null)
             {
                 Debug.Log("notifyManager not get");
@@ -50,12 +50,12 @@ namespace Easy.Dev
         public static AndroidJavaObject GetNotificationManager()
         {
 
-            AndroidJavaClass jcContext = new AndroidJavaClass("android.content.Context");
+            using AndroidJavaClass jcContext = new AndroidJavaClass("android.content.Context");
             string KEY = jcContext.GetStatic<string>("NOTIFICATION_SERVICE");
 
-            AndroidJavaClass jcUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaClass jcUnity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             // Throws outside an Android player, where no activity is available.
-            AndroidJavaObject jo = jcUnity.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaObject jo = jcUnity.GetStatic<AndroidJavaObject>("currentActivity");
 
             return jo.Call<AndroidJavaObject>("getSystemService", KEY);
 
