@@ -36,6 +36,10 @@ public class BonusDictionaryViewController : MonoBehaviour, IPopupView
 
     void layoutBonusWord()
     {
+        foreach (Transform oldItem in wordItemTransform)
+        {
+            Destroy(oldItem.gameObject);
+        }
         for (int i = 0; i < SingleInstance<WordDictionary>.Instance.playerDiscoveredBonusWord.Count; i++)
         {
             GameObject wordObj = GameObject.Instantiate(itemPrefab);

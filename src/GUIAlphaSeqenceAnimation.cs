@@ -63,8 +63,9 @@ public class GUIAlphaSeqenceAnimation : MonoBehaviour
 
     void OnDisable()
     {
-        // Throws if disabled before Play ever ran, since sq is then null.
-        sq.Kill();
+        // sq is null if disabled before Play ever ran.
+        if (sq != null)
+            sq.Kill();
         sq = null;
     }
 
@@ -107,8 +108,7 @@ public class GUIAlphaSeqenceAnimation : MonoBehaviour
     {
         sq.OnKill(() =>
             {
-                // Despite the name, this fades to 0, not to originAlpha.
-                self.DOFade(0, time);
+                self.DOFade(this.originAlpha, time);
             });
         sq.Kill(true);
     }

@@ -58,6 +58,9 @@ public class GUIAnchorMoveSequenceAnimation : MonoBehaviour
 
     void OnDisable()
     {
+        // sq is null if disabled before Play ever ran.
+        if (sq == null)
+            return;
         // The callback is registered before Kill so it runs as part of this kill.
         if (setToCompletePosition)
         {

@@ -165,8 +165,8 @@ public class GUIBezierPathTool : MonoBehaviour {
 		// is not.
 		for(int i=0;i<segmentCnt;i++){ 
 			float t =i* 1f/segmentCnt; 
-			// The second argument sits in the middle, weighted slot of the quadratic.
-			Vector3 pp= CalculateQuadraticBezierPoint(t, pointA, pointB, control);
+			// The control point sits in the middle, weighted slot of the quadratic.
+			Vector3 pp= CalculateQuadraticBezierPoint(t, pointA, control, pointB);
 			bezierPaths.Add(pp);
 		}
 

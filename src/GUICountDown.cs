@@ -66,9 +66,9 @@ public class GUICountDown : MonoBehaviour {
         }
         else{
             timeSpan = TimeToGo - timeSpan;
-			// The minute is taken within the hour, so a count of 3,700 seconds left reports 1
-			// minute and 40 seconds.
-			long minute=(timeSpan%3600)/60;
+			// Minutes are not capped at the hour, so 3,700 seconds left report 61 minutes and 40
+			// seconds.
+			long minute=timeSpan/60;
             long s = timeSpan % 60;
 
 			if (null!=UpdateAction) {

@@ -51,7 +51,8 @@ public class GUIGameObjectAlphaSequenceAnimation:MonoBehaviour{
 	}
 
 	void OnDisable(){
-		sq.Kill (false);
+		if (sq != null)
+			sq.Kill (false);
 		sq=null;
 	}
 
@@ -90,7 +91,7 @@ public class GUIGameObjectAlphaSequenceAnimation:MonoBehaviour{
 	public void StopWithOriginAlpha(float time=0.1f)
 	{
 		sq.OnKill (() => {
-			self.DOFade (0, time);
+			self.DOFade (originAlpha, time);
 		});
 
 		sq.Kill (true);

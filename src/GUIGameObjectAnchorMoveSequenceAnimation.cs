@@ -37,12 +37,13 @@ public class GUIGameObjectAnchorMoveSequenceAnimation:MonoBehaviour{
 
 	void OnDisable()
 	{
-		// The position is set before the kill. Kill(true) completes the sequence and may still
-		// move the element to the last keyframe.
+		// Kill(true) completes the sequence first, so the complete position is set over the last
+		// keyframe. sq is null if disabled before Play ever ran.
+		if (sq != null)
+			sq.Kill (true);
 		if (setToCompletePosition) {
 			self.anchoredPosition = completePosition;
 		}
-		sq.Kill (true);
 	}
 
 	public void Play()

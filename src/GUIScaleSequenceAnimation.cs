@@ -68,16 +68,23 @@ public class GUIScaleSequenceAnimation : MonoBehaviour
             self.localScale = originScale;
             Invoke("Play", delay);
         }
+        else if (sq != null)
+        {
+            sq.Play();
+        }
     }
 
     void OnDisable()
     {
-        sq.Pause();
+        if (sq != null)
+            sq.Pause();
     }
 
     public void Play()
     {
-        // A new sequence is built on each call; the previous one is not killed here.
+        // A new sequence is built on each call; the previous one is killed first.
+        if (sq != null)
+            sq.Kill();
         sq = DOTween.Sequence();
 
         for (int i = 0; i < allSequence.Length; i++)

@@ -96,7 +96,7 @@ public class LetterGridLayout : SingleInstance<LetterGridLayout>
     {
         // Height keeps a gap's worth of space at the top and bottom. It is read again in
         // SetSubviewLayout because the rect may change size.
-        maxGridLayoutWidth = ((RectTransform)selfTranfsorm).rect.width;
+        maxGridLayoutWidth = ((RectTransform)selfTranfsorm).rect.width - 2 * CellSpaceX;
         maxGridLayoutHeight = ((RectTransform)selfTranfsorm).rect.height - 2 * CellSpaceY;
 
         //订阅事件。
@@ -142,7 +142,7 @@ public class LetterGridLayout : SingleInstance<LetterGridLayout>
 
     public void SetSubviewLayout(WordLevel level)
     {
-        maxGridLayoutWidth = ((RectTransform)selfTranfsorm).rect.width;
+        maxGridLayoutWidth = ((RectTransform)selfTranfsorm).rect.width - 2 * CellSpaceX;
         maxGridLayoutHeight = ((RectTransform)selfTranfsorm).rect.height - 2 * CellSpaceY;
         this.LevelData = level;
 

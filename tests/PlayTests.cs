@@ -40,8 +40,8 @@ public class PlayTests : World
         Assert.Equal("1", Scenes.Main.BonusCount.text);
         Do("swipe ETA");
         Assert.Contains("notice \"Bonus word already found\"", Scenes.Seen);
-        Do("tap Bonus");
-        Assert.Contains(UIViewController.Instance.currentPresendingViewObjectStack.Peek().GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text == "ETA");
+        Do("tap Bonus", "back", "tap Bonus");
+        Assert.Single(UIViewController.Instance.currentPresendingViewObjectStack.Peek().GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text == "ETA");
         Do("back");
 
         float before = Coins;

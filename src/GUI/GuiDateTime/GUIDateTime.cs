@@ -26,16 +26,15 @@ namespace GUI.GuiDateTime
 
 				if (!GUIPlayerPrefs.HasKey (key_daily_bonus_collect_time))
 				{
-					// The date string concatenates numbers without padding. For example, January
-					// 15 becomes "2024115".
-					thisTimeDateTime = now.Year.ToString() + now.Month.ToString() + now.Day.ToString();
+					// The date string is zero-padded. For example, January 15 becomes "20240115".
+					thisTimeDateTime = now.ToString("yyyyMMdd");
 					GUIPlayerPrefs.SetString(key_daily_bonus_collect_time,thisTimeDateTime);
 					isnew = true;
 				}
 				else 
 				{
 					string preTimeDateTime = GUIPlayerPrefs.GetString(key_daily_bonus_collect_time, "time");
-					thisTimeDateTime = now.Year.ToString() + now.Month.ToString() + now.Day.ToString();
+					thisTimeDateTime = now.ToString("yyyyMMdd");
 
 					if (string.Equals(preTimeDateTime, thisTimeDateTime))
 					{

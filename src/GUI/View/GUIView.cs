@@ -65,7 +65,7 @@ namespace GUI.View
         {
             // A cached view is reused and only activated again; scale and position are not reset
             // on this path.
-            if (addToSubviews && subviews != null && subviews.ContainsKey(objectPath))
+            if (addToSubviews && ContainView(objectPath))
             {
                 if (type == presentType.directly)
                 {
@@ -113,7 +113,7 @@ namespace GUI.View
                 // The suffix keeps bundle keys apart from the Resources path keys in the shared
                 // cache.
                 string key = string.Format("{0}_objAtBundle", objectName);
-                if (subviews != null && subviews.ContainsKey(key))
+                if (ContainView(key))
                 {
                     if (type == presentType.directly)
                     {
