@@ -57,9 +57,16 @@ public static class Host
     public static void Settle(float maxSeconds = 30f)
     {
         double end = Time.timeAsDouble + maxSeconds;
-        for (int i = 0; i < 3; i++) Engine.Step();
+        for (int i = 0; i < 3; i++) Step();
         while (!Engine.QuitRequested && Time.timeAsDouble < end
-            && (Time.frameCount - Engine.SceneLoadFrame < 3 || Engine.Busy(1.0, DG.Tweening.DOTween.AnyFiniteTweenRunning))) Engine.Step();
+            && (Time.frameCount - Engine.SceneLoadFrame < 3 || Engine.Busy(1.0, DG.Tweening.DOTween.AnyFiniteTweenRunning))) Step();
+    }
+    /// <summary>A frame, once WordDictionary's thread (started in Awake) has filled its tables and the interface text:
+    /// a device's frame takes long enough for that, while simulated frames here follow each other at once.</summary>
+    static void Step()
+    {
+        System.Threading.SpinWait.SpinUntil(() => SingleInstance<WordDictionary>.Instance == null || GameData.language_need_more_coins != null, 10000);
+        Engine.Step();
     }
 
     /// <summary>Runs one command line.</summary>
