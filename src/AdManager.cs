@@ -78,10 +78,10 @@ public class AdManager : SingleInstance<AdManager>
         {
             // Screen width in dp: at 480 dpi (scale 3) a 2880 px wide screen is 960 dp, which
             // picks the 90 high banner.
-            float num = Screen.dpi / 160f;
-            int num2 = (int)((float)Screen.width / num);
+            float density = Screen.dpi / 160f;
+            int widthDp = (int)(Screen.width / density);
             int result = 50;
-            if (num2 > 800)
+            if (widthDp > 800)
             {
                 result = 90;
             }
@@ -95,10 +95,10 @@ public class AdManager : SingleInstance<AdManager>
     /// </summary>
     private ConfigUtility.BannerSize GetAndroidBannerSize()
     {
-        float num = Screen.dpi / 160f;
+        float density = Screen.dpi / 160f;
         ConfigUtility.BannerSize result = ConfigUtility.BannerSize.Banner_Height_50;
-        int num2 = (int)((float)Screen.width / num);
-        if (num2 > 800)
+        int widthDp = (int)(Screen.width / density);
+        if (widthDp > 800)
         {
             result = ConfigUtility.BannerSize.Banner_Height_90;
         }

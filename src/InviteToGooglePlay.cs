@@ -9,11 +9,11 @@ public class InviteToGooglePlay
     public InviteToGooglePlay()
     {
     }
-    public void GoToGooglePlayRt()
+    public void GoToGooglePlayRate()
     {
-        rtUs();
+        RateUs();
     }
-    public static  void rtUs()
+    public static  void RateUs()
     {
         // Off Android nothing happens, and the 'rted' flag is not set.
         if (AndroidUtils.IsNotAndroidCheck())

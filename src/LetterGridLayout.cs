@@ -63,7 +63,7 @@ public class LetterGridLayout : SingleInstance<LetterGridLayout>
     /// <summary>
     /// 容器对象
     /// </summary>
-    private Transform selfTranfsorm;
+    private Transform selfTransform;
 
     /// <summary>
     /// 向字牌飞出的单词的文本颜色是否深蓝。
@@ -89,15 +89,15 @@ public class LetterGridLayout : SingleInstance<LetterGridLayout>
     void Awake()
     {
         SingleInstance<LetterGridLayout>.Instance = this;
-        selfTranfsorm = transform;
+        selfTransform = transform;
     }
 
     void Start()
     {
         // Height keeps a gap's worth of space at the top and bottom. It is read again in
         // SetSubviewLayout because the rect may change size.
-        maxGridLayoutWidth = ((RectTransform)selfTranfsorm).rect.width - 2 * CellSpaceX;
-        maxGridLayoutHeight = ((RectTransform)selfTranfsorm).rect.height - 2 * CellSpaceY;
+        maxGridLayoutWidth = ((RectTransform)selfTransform).rect.width - 2 * CellSpaceX;
+        maxGridLayoutHeight = ((RectTransform)selfTransform).rect.height - 2 * CellSpaceY;
 
         //订阅事件。
         SingleInstance<PickupedLetterHandler>.Instance.onPickupNewLevelWord += OnNewWordMatch;
@@ -142,8 +142,8 @@ public class LetterGridLayout : SingleInstance<LetterGridLayout>
 
     public void SetSubviewLayout(WordLevel level)
     {
-        maxGridLayoutWidth = ((RectTransform)selfTranfsorm).rect.width - 2 * CellSpaceX;
-        maxGridLayoutHeight = ((RectTransform)selfTranfsorm).rect.height - 2 * CellSpaceY;
+        maxGridLayoutWidth = ((RectTransform)selfTransform).rect.width - 2 * CellSpaceX;
+        maxGridLayoutHeight = ((RectTransform)selfTransform).rect.height - 2 * CellSpaceY;
         this.LevelData = level;
 
         //先确定大小

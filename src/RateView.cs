@@ -96,7 +96,7 @@ public class RateView : MonoBehaviour, IPopupView
 
     private void ShowInvitationView()
     {
-        InviteToGooglePlay.rtUs();
+        InviteToGooglePlay.RateUs();
     }
 
     private void ShowSuggestionView()

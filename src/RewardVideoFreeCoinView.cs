@@ -18,12 +18,12 @@ public class RewardVideoFreeCoinView: MonoBehaviour, IPopupView
     [SerializeField]private Text msg;
     [SerializeField]private Text btntxt;
     [SerializeField]private RectTransform coinRect;
-    private Transform selfTranfsorm;
+    private Transform selfTransform;
     private bool didClose = false;
     private bool didShowVideo;
     // Use this for initialization
     void Awake(){
-        selfTranfsorm = transform;
+        selfTransform = transform;
     }
     /// <summary>
     /// Flags are reset on every enable because the same object is reused, and the video events are
@@ -133,7 +133,7 @@ public class RewardVideoFreeCoinView: MonoBehaviour, IPopupView
 
         for(int i =0;i<count;i++){
             GameObject coin = Instantiate(coinPrefab);
-            coin.transform.SetParent(selfTranfsorm, false);
+            coin.transform.SetParent(selfTransform, false);
             coin.transform.localPosition = Vector3.zero;
             coin.transform.localScale = Vector3.one * Random.Range(0.7692308f, 0.7769231f);
 

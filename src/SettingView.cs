@@ -126,10 +126,10 @@ public class SettingView : MonoBehaviour
 
         // Details are joined with "-" in a fixed order: device id without "Guest_", OS, model,
         // width-height, language, level, version, country, purchase count.
-        string zmes = separator + string.Format("------------------------------------------------------" + System.Environment.NewLine + GameData.GetDeviceId().Replace("Guest_", string.Empty) + "-" + os + "-" + model + "-" + deviceProSize + "-" + game_lan + "-" + level
+        string mailText = separator + string.Format("------------------------------------------------------" + System.Environment.NewLine + GameData.GetDeviceId().Replace("Guest_", string.Empty) + "-" + os + "-" + model + "-" + deviceProSize + "-" + game_lan + "-" + level
                                                 + "-" + game_version + "-" + GameData.GetISOCountryCode() + "-" + GameData.TryGetRealIAPCount()) + System.Environment.NewLine + "------------------------------------------------------";
 
-        ShareImageByEmail("", new string[] { "player.support@mail.example" }, GameData.language_support, zmes);
+        ShareImageByEmail("", new string[] { "player.support@mail.example" }, GameData.language_support, mailText);
     }
 
     void SendEmailRequest() {
