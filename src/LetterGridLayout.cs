@@ -202,7 +202,7 @@ public class LetterGridLayout : SingleInstance<LetterGridLayout>
                     //当前字母还不存在
                     GameObject o = getCellObject();
                     levelCellDic.Add(coordinate, o);
-                    o.transform.SetParent((RectTransform)containerTransform, false);
+                    o.transform.SetParent(containerTransform, false);
                     // The pooled cell is scaled instead of resized. A cellLength of 158 gives
                     // scale 1, and 123.6 gives about 0.78.
                     o.transform.localScale = Vector3.one * (cellLength / 158f);

@@ -42,7 +42,6 @@ public class LevelData : SingleInstance<LevelData>
 
     private string getJsonString()
     {
-        string resultString = SafetyUtils.Decompress(BackgroundControl.GetLevelsFile());
-        return resultString;
+        return SafetyUtils.Decompress(BackgroundControl.GetLevelsFile());
     }
 }

@@ -229,16 +229,14 @@ public class WordDictionary : SingleInstance<WordDictionary>
 
     private string getBonusWordEncrypyString()
     {
-        string st = SafetyUtils.Decompress(BackgroundControl.GetBonusFile());
-        return st;
+        return SafetyUtils.Decompress(BackgroundControl.GetBonusFile());
 
     }
 
     private string getSpecialWordEncrypyString()
     {
 
-        string st = SafetyUtils.Decompress(BackgroundControl.GetSpecialFile());
-        return st;
+        return SafetyUtils.Decompress(BackgroundControl.GetSpecialFile());
 
     }
 

@@ -110,8 +110,7 @@ namespace Cross.Utils
             // Input shorter than 8 bytes gives a negative array size and throws.
             byte[] result = new byte[bytes.Length - 8];
             System.Array.Copy(bytes, 8, result, 0, bytes.Length - 8);
-            string ungziped = result.DecompressToString();
-            return ungziped;
+            return result.DecompressToString();
         }
     }
 }
