@@ -348,9 +348,9 @@ public class UIViewController : SingleInstance<UIViewController> {
 	public void HideForegroundPopView(){
 
 		if (currentPresendingViewObjectStack.Count > 0) {
-			// Moving the top view to the Invisible layer and turning off its raycaster hides it and blocks its
-			// input while a newer view covers it. onPopupViewClear fires here even though the
-			// stack is not empty.
+			// Moving the top view to the Invisible layer and turning off its raycaster hides it and
+			// blocks its input while a newer view covers it. onPopupViewClear fires here even though
+			// the stack is not empty.
 			currentPresendingViewObjectStack.Peek ().layer = LayerManager.Invisible;
 			if (currentPresendingViewObjectStack.Peek ().GetComponent<UnityEngine.UI.GraphicRaycaster> () != null) {
 				currentPresendingViewObjectStack.Peek ().GetComponent<UnityEngine.UI.GraphicRaycaster> ().enabled = false;
