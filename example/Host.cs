@@ -61,11 +61,17 @@ public static class Host
         while (!Engine.QuitRequested && Time.timeAsDouble < end
             && (Time.frameCount - Engine.SceneLoadFrame < 3 || Engine.Busy(1.0, DG.Tweening.DOTween.AnyFiniteTweenRunning))) Step();
     }
-    /// <summary>A frame, once WordDictionary's thread (started in Awake) has filled its tables and the interface text:
+    static WordDictionary waitedFor;
+    /// <summary>A frame, after waiting once per WordDictionary for its thread (started in Awake) to fill its tables and the interface text:
     /// a device's frame takes long enough for that, while simulated frames here follow each other at once.</summary>
     static void Step()
     {
-        System.Threading.SpinWait.SpinUntil(() => SingleInstance<WordDictionary>.Instance == null || GameData.language_need_more_coins != null, 10000);
+        var dictionary = SingleInstance<WordDictionary>.Instance;
+        if (dictionary != null && dictionary != waitedFor)
+        {
+            waitedFor = dictionary;
+            System.Threading.SpinWait.SpinUntil(() => GameData.language_need_more_coins != null, 10000);
+        }
         Engine.Step();
     }
 
